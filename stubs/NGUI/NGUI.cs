@@ -1,0 +1,50 @@
+// Stand-in for the NGUI plug-in's widgets: UIWidget (color), UISprite, UILabel, UI2DSprite and
+// UICenterOnChild. Nothing is drawn: the values are kept for the host to show.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color { get; set; } = Color.white;
+	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
+}
+
+public class UISprite : UIWidget
+{
+	public string spriteName { get; set; } = string.Empty;
+	/// <summary>Does nothing: there is no renderer here.</summary>
+	public void MakePixelPerfect() { }
+}
+
+public class UILabel : UIWidget
+{
+	private string labelText = string.Empty;
+	public string text
+	{
+		get { return labelText; }
+		set
+		{
+			labelText = value ?? string.Empty;
+			Engine.Print("[label] " + name + ": " + labelText);
+		}
+	}
+}
+
+public class UI2DSprite : UIWidget { }
+
+/// <summary>Records the child it centres on.</summary>
+public class UICenterOnChild : MonoBehaviour
+{
+	public Transform centeredObject { get; private set; }
+	public void CenterOn(Transform target)
+	{
+		centeredObject = target;
+		Engine.Print("[center] " + (target == null ? "none" : target.name));
+	}
+}
+
+/// <summary>A check box: its state, set when it is tapped.</summary>
+public class UIToggle : MonoBehaviour
+{
+	public bool value { get; set; }
+	public void Set(bool state) { value = state; }
+}
