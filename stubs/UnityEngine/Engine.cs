@@ -40,6 +40,21 @@ namespace UnityEngine
 			foreach (GameObject go in Objects.ToList()) { if (go.activeInHierarchy) { WakeObject(go); } }
 		}
 
+		/// <summary>A new run: every object ends, time and the records start again.</summary>
+		public static void Reset()
+		{
+			foreach (GameObject go in Objects.Where(g => g.transform.parent == null).ToList()) { DestroyNow(go); }
+			Objects.Clear();
+			behaviours.Clear();
+			coroutines.Clear();
+			doomed.Clear();
+			pendingLevel = null;
+			Time.time = 0f;
+			Time.timeSinceLevelLoad = 0f;
+			Application.OpenedURLs.Clear();
+			Input.Clear();
+		}
+
 		internal static void RequestLevel(string name) { pendingLevel = name; }
 
 		/// <summary>One frame: time advances, then Start, Update, coroutines, destroys and a level load.</summary>

@@ -112,6 +112,13 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
+		internal static void Clear()
+		{
+			mousePosition = Vector3.zero;
+			mouseDown = mouseHeld = mouseUp = false;
+			touches = new Touch[0];
+			acceleration = Vector3.zero;
+		}
 	}
 
 	/// <summary>One fixed orthographic mapping: 100 pixels a unit, world origin at the screen's centre.</summary>
