@@ -116,7 +116,8 @@ namespace UnityEngine
 
 		internal static void Deactivate(GameObject go)
 		{
-			coroutines.RemoveAll(co => co.owner.gameObject == go);
+			// Unity stops the coroutines of an object that is deactivated.
+			foreach (Coroutine co in coroutines.Where(co => co.owner.gameObject == go)) { co.done = true; }
 			foreach (Transform child in go.transform.children) { Deactivate(child.gameObject); }
 		}
 
@@ -138,7 +139,7 @@ namespace UnityEngine
 				if (c is MonoBehaviour mb)
 				{
 					if (mb.awoken) { Call(mb, "OnDestroy", null); }
-					coroutines.RemoveAll(co => co.owner == mb);
+					foreach (Coroutine co in coroutines.Where(co => co.owner == mb)) { co.done = true; }
 					behaviours.Remove(mb);
 				}
 				c.destroyed = true;
