@@ -128,9 +128,8 @@ public class Result : MonoBehaviour
         AudioController.Play( "ボタン" );
         PopUp.SetActive( false );
 
-       // This checks the value read in Start, so a review pushed earlier on this screen does not
-       // stop it reappearing.
-       if( reviewfin == string.Empty )
+       // A review pushed earlier on this screen counts too.
+       if( PlayerPrefs.GetString( "ReviewFin" , string.Empty ) == string.Empty )
         {
             ReviewPopUpDisp();
         }
