@@ -25,6 +25,8 @@ public class AdManager : Singleton<AdManager>
 	private void Awake()
 	{
 		float webdpiratio = Screen.width / 640f;
+		// アイコン広告のサイズに使う
+		PlayerPrefs.SetFloat("DpiRatio", webdpiratio);
 		for (int i = 0; i < Banners.Length; i++)
 		{
 			AdWebViewBanner view = new GameObject(Banners[i].name).AddComponent<AdWebViewBanner>();

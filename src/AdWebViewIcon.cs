@@ -33,15 +33,13 @@ public class AdWebViewIcon : MonoBehaviour {
 		// is alive.
 		if (GameObject.Find ("webViewObjectIcon") == null ) {
 						Debug.Log ("AdWebViewIcon==DispStart");
-						// This appends to the field, so each call that creates a view adds another
-						// query string.
-						UrlAdWebViewIcon += "?bkcolor=000000&os=" + (int)os + "&aid=" + AID + "&device=" + PlayerPrefs.GetString ("Device") + "&iconsize=" + IconSize;			//URL作成
+						string url = UrlAdWebViewIcon + "?bkcolor=000000&os=" + (int)os + "&aid=" + AID + "&device=" + PlayerPrefs.GetString ("Device") + "&iconsize=" + IconSize;			//URL作成
 
-						Debug.Log ("UrlAdWebViewIcon==" + UrlAdWebViewIcon);
+						Debug.Log ("UrlAdWebViewIcon==" + url);
 
 						webViewObjectIcon = new GameObject ("webViewObjectIcon").AddComponent<WebViewObject> ();					//webViewObjectIconを追加
 						webViewObjectIcon.Init (msg => Debug.Log (string.Format ("CallFromJS[{0}]", msg)));								//WebViewObject初期化
-						webViewObjectIcon.LoadURL (UrlAdWebViewIcon);																	//WebViewに保存したURLを読み込ませ
+						webViewObjectIcon.LoadURL (url);																	//WebViewに保存したURLを読み込ませ
 						// The margins are left, top, right, bottom. Screen y starts at the bottom,
 						// so top and right are subtracted from height and width.
 						webViewObjectIcon.SetMargins 

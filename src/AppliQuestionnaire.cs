@@ -51,11 +51,11 @@ public class AppliQuestionnaire : UIQuestionnaire.QuestionnaireBase {
 		string[] _age = _data [1].Split (new char[]{ ',' });
 		int sex = 0;
 		int age = 0;
-		// Loops over the sex entries only, so the age list needs at least as many entries; extra
-		// age entries are ignored.
 		for(int i = 0;i<_sex.Length;i++){
 			if(_sex[i] == "1")
 				sex = i+1;
+		}
+		for(int i = 0;i<_age.Length;i++){
 			if(_age[i] == "1")
 				age = i+1;
 		}

@@ -177,7 +177,7 @@ public class LoadXml : MonoBehaviour {
         PlayerPrefs.SetString("actadPackage", "com.app.supp.aaaaaaa");
         PlayerPrefs.SetString("IconadMode", "nend");
         PlayerPrefs.SetInt("interinterval", 5);
-        PlayerPrefs.SetString("Interstitialmode", "imobile");
+        PlayerPrefs.SetString("interstitialmode", "imobile");
 
         string myReviewUrl = String.Empty;
 
