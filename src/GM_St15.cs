@@ -1013,6 +1013,11 @@ public class GM_St15 : MonoBehaviour
 	private void GimmicItemUnUse(string ItemBoxName)
 	{
 	}
+
+	// GimmicGroup sends this when the keypad close-up closes; nothing to undo here.
+	public void GimmicUnDisp()
+	{
+	}
 	
 	#endregion
 }
