@@ -26,4 +26,22 @@ public class HostTests
 			Assert.DoesNotContain("[exception]", play.All);
 		}
 	}
+
+	// Every scene the scripts load builds and runs its Start and first seconds without an exception.
+	[Fact]
+	public void EveryScenesStarts()
+	{
+		var scenes = new System.Collections.Generic.List<string> { "Title", "StageSelect", "Result", "Base", "BaseRoom" };
+		for (int i = 1; i <= 25; i++) { scenes.Add("st" + i); }
+		using (var play = new Play())
+		{
+			foreach (string scene in scenes)
+			{
+				string output = play.Run("load " + scene, "wait 3");
+				Assert.Contains("[scene] " + scene, output);
+				Assert.DoesNotContain("[exception]", output);
+				Assert.DoesNotContain("[error]", output);
+			}
+		}
+	}
 }
