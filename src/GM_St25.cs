@@ -735,7 +735,7 @@ public class GM_St25 : MonoBehaviour
 		}
 		if(TrueClear == false && Fire_flg)
 		{
-			ui.TextDisp(158);
+			ui.TextDisp(155);
 		}
 	}
 	

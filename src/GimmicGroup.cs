@@ -97,7 +97,7 @@ public class GimmicGroup : MonoBehaviour {
 				{
 					// StageName is the scene name minus its first two characters; only these
 					// stages get the extra notice for the keypad view.
-					if (StageName == "15" || StageName == "17" || StageName == "21" || StageName == "22" || StageName == "25")  
+					if (StageName == "15" || StageName == "17" || StageName == "22" || StageName == "23" || StageName == "25")  
 					{
 						this.GameManager.SendMessage("GimmicUnDisp");
 					}
