@@ -204,7 +204,7 @@ public class InterfaceTests
 			Assert.Contains("[webview] 下段バナー hidden", shown);
 			Assert.Contains("[server] POST http://game-server.example/escapeprison/hint_update.php", shown);
 			Assert.Contains("[webview] webViewObjectMenu shown", shown);
-			Assert.True(play.Host.Find("Hint").activeSelf);
+			Assert.True(play.Host.Find("HintScreen").activeSelf);
 			Assert.False(play.Host.Find("BtnHint").activeSelf);
 			Assert.Contains("[webview] webViewObjectMenu hidden", play.Run("press \"UI Root\" HintBtnPush"));
 			Assert.True(play.Host.Find("BtnHint").activeSelf);
