@@ -259,8 +259,7 @@ public class InterfaceTests
 			// An unknown app still shows the popup, with an empty URL.
 			play.Run("press \"UI Root\" BtnPopupPush Nothing");
 			Assert.True(play.Host.Find("PopUp").activeSelf);
-			play.Run("press \"UI Root\" PopupDisp");
-			Assert.Equal("", Application.OpenedURLs.Last());
+			Assert.EndsWith("[url] ", play.Run("press \"UI Root\" PopupDisp"));
 			Assert.DoesNotContain("[exception]", play.All);
 		}
 	}

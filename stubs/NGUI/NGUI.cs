@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
 	public Color color { get; set; } = Color.white;
-	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 }
 
 public class UISprite : UIWidget

@@ -51,7 +51,6 @@ namespace UnityEngine
 			pendingLevel = null;
 			Time.time = 0f;
 			Time.timeSinceLevelLoad = 0f;
-			Application.OpenedURLs.Clear();
 			Input.Clear();
 		}
 
@@ -272,12 +271,9 @@ namespace UnityEngine
 			if (y is IEnumerator nested) { co.wait = StartCoroutine(co.owner, nested); }
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, object which)
+		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
 		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == owner))
-			{
-				if (which == null || which == co.routine || (which is string s && co.routine.GetType().Name.Contains("<" + s + ">"))) { co.done = true; }
-			}
+			foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.routine == routine)) { co.done = true; }
 		}
 	}
 

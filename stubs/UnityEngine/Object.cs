@@ -157,9 +157,7 @@ namespace UnityEngine
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
 			return StartCoroutine((IEnumerator)m.Invoke(this, args));
 		}
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 	}
 
 	public class Transform : Component, IEnumerable
@@ -180,7 +178,6 @@ namespace UnityEngine
 				value?.children.Add(this);
 			}
 		}
-		public void SetParent(Transform p) { parent = p; }
 		public Vector3 position
 		{
 			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
@@ -190,9 +187,6 @@ namespace UnityEngine
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
 		}
-		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }

@@ -24,14 +24,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; } = string.Empty;
-		/// <summary>Every URL opened; there is no browser, so they are recorded and printed.</summary>
-		public static readonly List<string> OpenedURLs = new List<string>();
 		public static void LoadLevel(string name) { Engine.RequestLevel(name); }
-		public static void OpenURL(string url)
-		{
-			OpenedURLs.Add(url);
-			Engine.Print("[url] " + url);
-		}
+		/// <summary>There is no browser: the URL is printed.</summary>
+		public static void OpenURL(string url) { Engine.Print("[url] " + url); }
 	}
 
 	/// <summary>Kept in a file between runs: PlayerPrefs.FilePath, or the PLAYERPREFS setting.</summary>
@@ -74,7 +69,6 @@ namespace UnityEngine
 
 		public static void Save() { File.WriteAllLines(FilePath, Values.Select(kv => kv.Key + "\t" + Uri.EscapeDataString(kv.Value))); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void SetString(string key, string value) { Set(key, value ?? string.Empty); }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
@@ -171,7 +165,6 @@ namespace UnityEngine
 	{
 		public Color color { get; set; } = Color.white;
 	}
-	public class MeshRenderer : Renderer { }
 
 	public struct RaycastHit2D
 	{

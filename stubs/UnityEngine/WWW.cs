@@ -15,12 +15,10 @@ namespace UnityEngine
 		public string text { get; private set; } = string.Empty;
 		public string error { get; private set; }
 		public bool isDone { get; private set; }
-		public string url { get; private set; }
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			string proxy = Environment.GetEnvironmentVariable("http_proxy");
 			var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
 			if (handler.UseProxy) { handler.Proxy = new WebProxy(proxy); }
