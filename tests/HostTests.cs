@@ -12,10 +12,10 @@ public class HostTests
 			play.Run("wait 1", "press Title GoStage", "wait 4", "press Tuto Close", "tap Door", "wait 1");
 			Assert.Contains("[scene] st1", play.All);
 			Assert.Contains("[animation] Door DoorNo", play.All);
-			play.Run("tap Dial0");
+			play.Run("press \"UI Root\" TextUnDisp", "tap Tenkey", "tap Dial0");
 			for (int i = 0; i < 6; i++) { play.Run("tap Dial1"); }
 			for (int i = 0; i < 4; i++) { play.Run("tap Dial2"); }
-			play.Run("tap Door", "wait 1", "tap Clear", "wait 1");
+			play.Run("press \"UI Root\" GimmicUnDisp", "tap Door", "wait 1", "tap Clear", "wait 1");
 			Assert.Equal(1, PlayerPrefs.GetInt("ClearStageNo"));
 			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_1"));
 			Assert.Contains(Host.Server.Requests, r => r.Url.EndsWith("/clear_update.php") && r.Field("clearstage") == "1");
@@ -24,6 +24,7 @@ public class HostTests
 			play.Run("press \"UI Root\" SceneNext", "wait 1");
 			Assert.Equal("st2", Application.loadedLevelName);
 			Assert.DoesNotContain("[exception]", play.All);
+			Assert.DoesNotContain("[error]", play.All);
 		}
 	}
 
