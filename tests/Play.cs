@@ -28,6 +28,19 @@ public sealed class Play : IDisposable
 		return string.Join("\n", Host.Lines.Skip(from));
 	}
 
+	/// <summary>Runs a script like Run. Commands split at ';' (trimmed, empty ones skipped); one with a space is passed
+	/// as is ("wait 1", "press ..."); a bare word is a tap ("Door" = "tap Door", "Dial0*3" = three taps) except
+	/// text, close and slotN = press "UI Root" TextUnDisp / GimmicUnDisp / UseItem UseItemBoxN.</summary>
+	public string Script(string script)
+	{
+		return Run(script.Split(';').Select(c => c.Trim()).Where(c => c.Length > 0).SelectMany(c =>
+			c.Contains(" ") ? new[] { c }
+			: c == "text" ? new[] { "press \"UI Root\" TextUnDisp" }
+			: c == "close" ? new[] { "press \"UI Root\" GimmicUnDisp" }
+			: c.Length == 5 && c.StartsWith("slot") && char.IsDigit(c[4]) ? new[] { "press \"UI Root\" UseItem UseItemBox" + c[4] }
+			: Enumerable.Repeat("tap " + c.Split('*')[0], c.Contains("*") ? int.Parse(c.Split('*')[1]) : 1)).ToArray());
+	}
+
 	public string All { get { return string.Join("\n", Host.Lines); } }
 
 	public void Dispose()

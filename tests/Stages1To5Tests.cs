@@ -7,20 +7,12 @@ using Xunit;
 /// </summary>
 public class Stages1To5Tests
 {
-	// Commands split at ';'; text, close and slot0 stand for the toolbar buttons.
-	private static string Do(Play play, string commands)
-	{
-		return play.Run(commands.Split(';').Select(c => c.Trim()
-			.Replace("text", "press \"UI Root\" TextUnDisp").Replace("close", "press \"UI Root\" GimmicUnDisp")
-			.Replace("slot0", "press \"UI Root\" UseItem UseItemBox0")).ToArray());
-	}
-
 	// A stage with the hidden item of stage 3 already found: the door refuses before the lock.
 	private static Play Start(string scene)
 	{
 		var play = new Play();
 		PlayerPrefs.SetString("HiddenItem_0", "get");
-		string output = Do(play, "load " + scene + "; wait 3; tap Door; wait 1; text");
+		string output = play.Script("load " + scene + ";wait 3;Door;wait 1;text");
 		Assert.Contains("[animation] Door DoorNo", output);
 		Assert.Contains("[label] Text: 開きそうにない", output);
 		Assert.True(play.Host.Find("Door").collider2D.enabled);
@@ -30,7 +22,7 @@ public class Stages1To5Tests
 
 	private static void Clears(Play play, int stage)
 	{
-		string output = Do(play, "close; tap Door; wait 1; tap Clear; wait 1");
+		string output = play.Script("close;Door;wait 1;Clear;wait 1");
 		Assert.Contains("[animation] Door DoorSlide", output);
 		Assert.True(play.Host.Find("Rectangle").activeSelf);
 		Assert.Equal(stage, PlayerPrefs.GetInt("ClearStageNo", 0));
@@ -46,30 +38,30 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("Base"))
 		{
-			Do(play, "wait 3; tap Sink; tap Cap1; wait 1.5");
+			play.Script("wait 3;Sink;Cap1;wait 1.5");
 			Assert.Equal(0f, Alpha(play, "sink_cap_sprite"));
-			Do(play, "tap Tap; wait 1.5");
+			play.Script("Tap;wait 1.5");
 			Assert.Equal(1f, Alpha(play, "sink_cap_sprite"));
-			Assert.Contains("not reachable", Do(play, "tap Cap0; tap Cap1"));
-			Do(play, "wait 1.5; tap Tap; tap Cap1; wait 1.5");
+			Assert.Contains("not reachable", play.Script("Cap0;Cap1"));
+			play.Script("wait 1.5;Tap;Cap1;wait 1.5");
 			Assert.Equal(0f, Alpha(play, "sink_cap_sprite"));
-			Do(play, "tap Toilet; tap Cover1; tap Code; wait 0.5");
+			play.Script("Toilet;Cover1;Code;wait 0.5");
 			Assert.False(play.Host.Find("Cover1").activeSelf);
 			Assert.False(play.Host.Find("Code").collider2D.enabled);
-			Do(play, "wait 4");
+			play.Script("wait 4");
 			Assert.True(play.Host.Find("Code").collider2D.enabled);
 			Assert.Equal(1f, Alpha(play, "toilet_water0"));
 			float y = play.Host.Find("TankCover").transform.localPosition.y;
-			Do(play, "tap Tank; tap TankCover");
+			play.Script("Tank;TankCover");
 			Assert.Equal(1.58f, play.Host.Find("TankCover").transform.localPosition.y);
-			Do(play, "tap TankCover; tap Bed_T; tap Sheet0; tap Pillow; tap Hole; tap HoleCover");
+			play.Script("TankCover;Bed_T;Sheet0;Pillow;Hole;HoleCover");
 			Assert.Equal(y, play.Host.Find("TankCover").transform.localPosition.y);
 			Assert.False(play.Host.Find("Sheet0").activeSelf);
 			Assert.Equal(3.7f, play.Host.Find("Pillow").transform.localPosition.y);
 			Assert.False(play.Host.Find("HoleCover").activeSelf);
 			Assert.True(play.Host.Find("hole").activeSelf);
-			Do(play, "load BaseRoom; wait 3; tap Door; wait 1");
-			Assert.Contains("Door DoorNo", Do(play, "tap Door; wait 1"));
+			play.Script("load BaseRoom;wait 3;Door;wait 1");
+			Assert.Contains("Door DoorNo", play.Script("Door;wait 1"));
 			Assert.True(play.Host.Find("Door").collider2D.enabled);
 			Assert.DoesNotContain("[exception]", play.All);
 		}
@@ -80,10 +72,10 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st1"))
 		{
-			string output = Do(play, "tap Trush; text; tap Sink; tap Tap; text; tap Sink; tap Cap1; wait 1.5; text; "
-				+ "tap Toilet; tap Cover1; tap Cover0; text; tap Toilet; tap Code; wait 5; text; "
-				+ "tap Hole; tap HoleCover; text; tap Hole; tap Hole2; text; tap Poster; tap Green; "
-				+ "tap Tenkey; tap Dial0" + string.Concat(Enumerable.Repeat("; tap Dial1", 6)) + string.Concat(Enumerable.Repeat("; tap Dial2", 4)));
+			string output = play.Script("Trush;text;Sink;Tap;text;Sink;Cap1;wait 1.5;text;"
+				+ "Toilet;Cover1;Cover0;text;Toilet;Code;wait 5;text;"
+				+ "Hole;HoleCover;text;Hole;Hole2;text;Poster;Green;"
+				+ "Tenkey;Dial0;Dial1*6;Dial2*4");
 			Assert.Contains("[label] Text: 水が溜まっている", output);
 			Assert.Contains("[sprite] Dirt0 = up_rear_toilet_no_02", output);
 			Assert.Contains("[label] Text: 数字が現れた！", output);
@@ -98,9 +90,9 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st1"))
 		{
-			string output = Do(play, "wait 3; tap Tenkey" + string.Concat(Enumerable.Repeat("; tap Dial0", 10)));
+			string output = play.Script("wait 3;Tenkey;Dial0*10");
 			Assert.EndsWith("TenkeyNumber3 = up_front_lock_dial_0", output.Split('\n').Last(l => l.StartsWith("[sprite]")));
-			output = Do(play, "tap Dial0" + string.Concat(Enumerable.Repeat("; tap Dial1", 6)) + string.Concat(Enumerable.Repeat("; tap Dial2", 3)) + "; close; tap Door");
+			output = play.Script("Dial0;Dial1*6;Dial2*3;close;Door");
 			Assert.DoesNotContain("テンキークリア", output);
 			Assert.Contains("Door DoorNo", output);
 		}
@@ -111,10 +103,10 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st2"))
 		{
-			Assert.Contains("not reachable", Do(play, "tap Bed_T; tap Dirt0"));
-			string output = Do(play, "tap Sheet0; tap Dirt0; text; tap Bed_B; tap Item0; text; slot0; slot0; tap Sponge; "
-				+ "press \"UI Root\" GimmicItemUnDisp; slot0; tap Bed_T; tap Dirt0; wait 1.5; text; "
-				+ "tap Tenkey; tap Dial0; tap Dial0; tap Dial1; tap Dial1; tap ClearBtn");
+			Assert.Contains("not reachable", play.Script("Bed_T;Dirt0"));
+			string output = play.Script("Sheet0;Dirt0;text;Bed_B;Item0;text;slot0;slot0;Sponge;"
+				+ "press \"UI Root\" GimmicItemUnDisp;slot0;Bed_T;Dirt0;wait 1.5;text;"
+				+ "Tenkey;Dial0;Dial0;Dial1;Dial1;ClearBtn");
 			Assert.Contains("[label] Text: シーツが汚れている", output);
 			Assert.Contains("[label] Text: スポンジを手に入れた", output);
 			Assert.Contains("[label] Text: マークがあらわれた！", output);
@@ -130,12 +122,12 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st2"))
 		{
-			Assert.Contains("テンキーエラー", Do(play, "wait 3; tap Tenkey; tap ClearBtn"));
-			string output = Do(play, "tap Dial2; tap Dial2; tap Dial2");
+			Assert.Contains("テンキーエラー", play.Script("wait 3;Tenkey;ClearBtn"));
+			string output = play.Script("Dial2*3");
 			Assert.Contains("Dial2 = up_front_lock_btn_03\n", output);
 			Assert.EndsWith("Dial6 = up_front_lock_btn_02", output.TrimEnd());
-			Assert.Contains("テンキーエラー", Do(play, "tap Dial0; tap Dial0; tap Dial1; tap ClearBtn"));
-			Assert.Contains("テンキークリア", Do(play, "tap Dial1; tap ClearBtn"));
+			Assert.Contains("テンキーエラー", play.Script("Dial0;Dial0;Dial1;ClearBtn"));
+			Assert.Contains("テンキークリア", play.Script("Dial1;ClearBtn"));
 		}
 	}
 
@@ -145,20 +137,20 @@ public class Stages1To5Tests
 		using (var play = new Play("st3"))
 		{
 			Assert.False(play.Host.Find("Hidden0").activeSelf);
-			Assert.Contains("Door DoorNo", Do(play, "wait 3; tap Door; wait 1; text"));
-			string output = Do(play, "tap Pipe; text; tap Pipe; tap Nail; text; tap Bed_B; tap Item0; text; "
-				+ "tap Pipe; tap PipeUp; slot0; tap BigPipeUp0");
+			Assert.Contains("Door DoorNo", play.Script("wait 3;Door;wait 1;text"));
+			string output = play.Script("Pipe;text;Pipe;Nail;text;Bed_B;Item0;text;"
+				+ "Pipe;PipeUp;slot0;BigPipeUp0");
 			Assert.Contains("[label] Text: ネジが緩んでいる！", output);
 			Assert.Contains("[label] Text: 懐中電灯を手に入れた", output);
 			Assert.True(play.Host.Find("BigPipeUp1").activeSelf);
-			Do(play, "slot0; slot0");
+			play.Script("slot0;slot0");
 			Assert.False(play.Host.Find("BigPipeUp1").activeSelf);
-			Do(play, "close; tap Item1; wait 4");
+			play.Script("close;Item1;wait 4");
 			Assert.Equal("get", PlayerPrefs.GetString("HiddenItem_0", "none"));
 			Assert.True(play.Host.Find("Hidden0").activeSelf);
-			Do(play, "tap Tenkey" + string.Concat(Enumerable.Repeat("; tap Dial1", 5)) + string.Concat(Enumerable.Repeat("; tap Dial2", 4)) + "; tap ClearBtn");
+			play.Script("Tenkey;Dial1*5;Dial2*4;ClearBtn");
 			Clears(play, 3);
-			Do(play, "load st3; wait 1");
+			play.Script("load st3;wait 1");
 			Assert.True(play.Host.Find("Hidden0").activeSelf);
 		}
 	}
@@ -168,10 +160,10 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st3"))
 		{
-			Assert.Contains("テンキーエラー", Do(play, "wait 3; tap Tenkey; tap Dial1; tap ClearBtn"));
-			string output = Do(play, string.Join("; ", Enumerable.Repeat("tap Dial0", 6)));
+			Assert.Contains("テンキーエラー", play.Script("wait 3;Tenkey;Dial1;ClearBtn"));
+			string output = play.Script("Dial0*6");
 			Assert.EndsWith("Dial3 = up_front_lock_btn_0", output.TrimEnd());
-			Assert.Contains("テンキークリア", Do(play, string.Join("; ", Enumerable.Repeat("tap Dial1", 4)) + "; tap Dial2; tap Dial2; tap Dial2; tap Dial2; tap ClearBtn"));
+			Assert.Contains("テンキークリア", play.Script("Dial1*4;Dial2*4;ClearBtn"));
 		}
 	}
 
@@ -180,8 +172,8 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st4"))
 		{
-			string output = Do(play, "tap Table; tap TableTop; tap Book0; text; tap Poster; tap Zoo; text; tap Poster; tap Elephant; text; "
-				+ "tap Tenkey; tap Dial4; tap Dial8; tap Dial0; tap Dial6; tap Dial2; tap ClearBtn");
+			string output = play.Script("Table;TableTop;Book0;text;Poster;Zoo;text;Poster;Elephant;text;"
+				+ "Tenkey;Dial4;Dial8;Dial0;Dial6;Dial2;ClearBtn");
 			Assert.Contains("[sound] 本開く", output);
 			Assert.True(play.Host.Find("Book1").activeSelf);
 			Assert.Contains("[label] Text: 牛とカンガルーの絵だ！", output);
@@ -197,13 +189,13 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st4"))
 		{
-			Assert.Contains("テンキーエラー", Do(play, "wait 3; tap Tenkey; tap Dial4; tap Dial8; tap ClearBtn"));
+			Assert.Contains("テンキーエラー", play.Script("wait 3;Tenkey;Dial4;Dial8;ClearBtn"));
 			Assert.False(play.Host.Find("Alphabet0").renderer.enabled);
 			Assert.False(play.Host.Find("Alphabet1").renderer.enabled);
-			Assert.DoesNotContain("Alphabet1", Do(play, "tap Dial4"));
-			Do(play, "tap Dial8; tap Dial0; tap Dial6; tap Dial2");
-			Assert.DoesNotContain("[sprite]", Do(play, "tap Dial9"));
-			Assert.Contains("テンキークリア", Do(play, "tap ClearBtn"));
+			Assert.DoesNotContain("Alphabet1", play.Script("Dial4"));
+			play.Script("Dial8;Dial0;Dial6;Dial2");
+			Assert.DoesNotContain("[sprite]", play.Script("Dial9"));
+			Assert.Contains("テンキークリア", play.Script("ClearBtn"));
 		}
 	}
 
@@ -212,9 +204,9 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st5"))
 		{
-			string output = Do(play, "tap Table; tap TableTop; tap Memo; tap MemoObj; text; tap Bed_B; tap Item0; text; slot0; "
-				+ "tap Tenkey; tap Nail0; tap Nail1; tap Nail2; tap Nail3; tap Plate; "
-				+ "tap Dial0; tap Dial0; tap Dial1; tap Dial2; tap Dial2; tap Dial2");
+			string output = play.Script("Table;TableTop;Memo;MemoObj;text;Bed_B;Item0;text;slot0;"
+				+ "Tenkey;Nail0;Nail1;Nail2;Nail3;Plate;"
+				+ "Dial0;Dial0;Dial1;Dial2*3");
 			Assert.Contains("[label] Text: 何かのメモだ", output);
 			Assert.Equal("item_box_coin", play.Host.Get<UISprite>("ItemBox0").spriteName);
 			Assert.False(play.Host.Find("Plate").activeSelf);
@@ -230,14 +222,14 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st5"))
 		{
-			Assert.DoesNotContain("蛇口", Do(play, "wait 3; tap Tenkey; tap Nail0"));
-			Do(play, "close; tap Bed_B; tap Item0; text; slot0; tap Tenkey; tap Nail0; tap Nail1; tap Nail2; tap Plate");
+			Assert.DoesNotContain("蛇口", play.Script("wait 3;Tenkey;Nail0"));
+			play.Script("close;Bed_B;Item0;text;slot0;Tenkey;Nail0;Nail1;Nail2;Plate");
 			Assert.True(play.Host.Find("Plate").activeSelf);
 			Assert.False(play.Host.Find("DialObj0").activeSelf);
-			Do(play, "tap Dial3; tap Dial3; tap Dial3; tap Dial3; tap Dial0; tap Dial0; tap Dial1");
+			play.Script("Dial3*4;Dial0;Dial0;Dial1");
 			Assert.Equal(-0.8f, play.Host.Find("Dial3").transform.localPosition.y);
 			Assert.Equal(-0.2f, play.Host.Find("Dial7").transform.localPosition.y);
-			Assert.Contains("テンキークリア", Do(play, "tap Dial2; tap Dial2; tap Dial2"));
+			Assert.Contains("テンキークリア", play.Script("Dial2*3"));
 		}
 	}
 }

@@ -5,23 +5,14 @@ using Xunit;
 /// <summary>Stages 21 to 25 played through the host: each to its clear, their locks, and stage 25's two endings.</summary>
 public class Stages21To25Tests
 {
-	// Commands split at ';': a bare name is a tap, x closes the text, q the close-up, uN presses item slot N,
-	// "in TEXT" types into the stage's input field.
-	private static string[] Cmd(string s)
-	{
-		return s.Split(';').Select(c => c == "x" ? "press \"UI Root\" TextUnDisp" : c == "q" ? "press \"UI Root\" GimmicUnDisp"
-			: c.StartsWith("u") && c.Length == 2 ? "press \"UI Root\" UseItem UseItemBox" + c.Substring(1)
-			: c.StartsWith("in ") ? "press GameManager OnAnswerInput " + c.Substring(3) : c.Contains(" ") ? c : "tap " + c).ToArray();
-	}
-
-	private const string Refused = "Door;wait 1;x";
+	private const string Refused = "Door;wait 1;text";
 	private const string Opened = ";Door;wait 1;Clear;wait 1";
 
-	private const string St21Items = "Toilet;Item3;x;Sink;Soap;Item2;x;Bed_T;Sheet0;Item1;x;Table;TableCenter;u0;KeyHole;x;Table;TableCenter;u1;KeyHole;wait 1.5;Item0;x";
-	private const string St22Items = "Trush;Item0;x;u0;u0;Paper;x;Bed_B;Item1;x";
-	private const string St23Items = "Item1;x;Tank;Item0;x;u0;u0;u1;Rect;x;u0;Pipe;Plate;Item2;Item2;x;u0;u0;ItemPlate;x";
-	private const string St24Items = "Toilet;Item0;x;Bed_T;u0;Rip;Item1;x;Table;TableTop;Book0;Item2;x;u0;u1;Cutter;x;u0;Tenkey;Nail0;Nail1;Nail2;Nail3;u2;Nail0;Nail1;Nail2;Nail3;Plate";
-	private const string St25Light = "Tank;TankCover;Item0;x;u0;u0;Ziplock;Light;LightBtn;wait 0.5;Window;Shine;wait 3;x";
+	private const string St21Items = "Toilet;Item3;text;Sink;Soap;Item2;text;Bed_T;Sheet0;Item1;text;Table;TableCenter;slot0;KeyHole;text;Table;TableCenter;slot1;KeyHole;wait 1.5;Item0;text";
+	private const string St22Items = "Trush;Item0;text;slot0;slot0;Paper;text;Bed_B;Item1;text";
+	private const string St23Items = "Item1;text;Tank;Item0;text;slot0;slot0;slot1;Rect;text;slot0;Pipe;Plate;Item2;Item2;text;slot0;slot0;ItemPlate;text";
+	private const string St24Items = "Toilet;Item0;text;Bed_T;slot0;Rip;Item1;text;Table;TableTop;Book0;Item2;text;slot0;slot1;Cutter;text;slot0;Tenkey;Nail0;Nail1;Nail2;Nail3;slot2;Nail0;Nail1;Nail2;Nail3;Plate";
+	private const string St25Light = "Tank;TankCover;Item0;text;slot0;slot0;Ziplock;Light;LightBtn;wait 0.5;Window;Shine;wait 3;text";
 
 	// A fresh host whose save holds hidden item k, at the stage with input on.
 	private static Play Start(string stage, params int[] hidden)
@@ -29,7 +20,7 @@ public class Stages21To25Tests
 		var play = new Play();
 		foreach (int k in hidden) { PlayerPrefs.SetString("HiddenItem_" + k, "get"); }
 		play.Host.Load(stage);
-		play.Run("wait 3");
+		play.Script("wait 3");
 		for (int i = 0; i < 5; i++) { Assert.Equal(hidden.Contains(i), play.Host.Find("Hidden" + i).activeSelf); }
 		return play;
 	}
@@ -50,12 +41,12 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st21", 0))
 		{
-			string refusal = play.Run(Cmd(Refused));
-			string items = play.Run(Cmd(St21Items + ";u0;u0;Note;x;u0;u0;u2;Note;q"));
+			string refusal = play.Script(Refused);
+			string items = play.Script(St21Items + ";slot0;slot0;Note;text;slot0;slot0;slot2;Note;close");
 			Assert.Contains("[label] Text: 穴の中のガムが取れた！", items);
 			Assert.Contains("[sprite] Note = item_note_02", items);
 			Assert.True(play.Host.Find("Mirror").activeSelf);
-			play.Run(Cmd("Tenkey;x;Tenkey;Dial8;Dial7;Dial2;ClearBtn;x" + Opened));
+			play.Script("Tenkey;text;Tenkey;Dial8;Dial7;Dial2;ClearBtn;text" + Opened);
 			Assert.Contains("[label] Text: 鍵が開いた！", play.All);
 			Assert.DoesNotContain("[error]", play.All);
 			Cleared(play, 21, refusal);
@@ -68,15 +59,15 @@ public class Stages21To25Tests
 		using (var play = Start("st21"))
 		{
 			var gm = play.Host.Find("GameManager").GetComponent<GM_St21>();
-			Assert.Contains("[label] Text: ガムが鍵穴に詰まっている", play.Run(Cmd("Table;TableCenter;KeyHole;x")));
-			string typed = play.Run(Cmd("Tenkey;Dial2;Dial7;Dial8;Dial9"));
+			Assert.Contains("[label] Text: ガムが鍵穴に詰まっている", play.Script("Table;TableCenter;KeyHole;text"));
+			string typed = play.Script("Tenkey;Dial2;Dial7;Dial8;Dial9");
 			Assert.DoesNotContain("st21_a_9", typed);
-			play.Run(Cmd("ClearBtn"));
+			play.Script("ClearBtn");
 			Assert.Contains("[sound] テンキーエラー", play.All);
 			Assert.Equal(0, (int)Host.Field(gm, "TenkeyCnt"));
 			Assert.False(play.Host.Find("Alphabet0").GetComponent<SpriteRenderer>().enabled);
 			Assert.True(play.Host.Find("Who").GetComponent<SpriteRenderer>().enabled);
-			play.Run(Cmd(Refused));
+			play.Script(Refused);
 			Assert.Contains("[label] Text: 開きそうにない", play.All);
 		}
 	}
@@ -86,11 +77,11 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st22", 1))
 		{
-			string refusal = play.Run(Cmd(Refused));
-			string items = play.Run(Cmd(St22Items + ";Tenkey;u1;ResetBtn"));
+			string refusal = play.Script(Refused);
+			string items = play.Script(St22Items + ";Tenkey;slot1;ResetBtn");
 			Assert.Contains("[label] Text: 表示がバグっている", items);
 			Assert.True(play.Host.Find("Password").activeSelf);
-			play.Run(Cmd("in cels;ClearBtn;q" + Opened));
+			play.Script("press GameManager OnAnswerInput cels;ClearBtn;close" + Opened);
 			Assert.False(play.Host.Find("InputText").activeSelf);
 			Cleared(play, 22, refusal);
 		}
@@ -101,11 +92,11 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st22"))
 		{
-			Assert.Contains("[label] Text: 何か細いものがあれば押せそうだ", play.Run(Cmd("Tenkey;ResetBtn")));
-			string wrong = play.Run(Cmd("in cELS;ClearBtn"));
+			Assert.Contains("[label] Text: 何か細いものがあれば押せそうだ", play.Script("Tenkey;ResetBtn"));
+			string wrong = play.Script("press GameManager OnAnswerInput cELS;ClearBtn");
 			Assert.Contains("[sound] テンキーエラー", wrong);
 			Assert.Contains("[label] Answer: ", wrong);
-			Assert.Contains("[sound] テンキークリア", play.Run(Cmd("in CELS;ClearBtn")));
+			Assert.Contains("[sound] テンキークリア", play.Script("press GameManager OnAnswerInput CELS;ClearBtn"));
 		}
 	}
 
@@ -114,12 +105,12 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st23", 2))
 		{
-			string refusal = play.Run(Cmd(Refused));
-			string items = play.Run(Cmd(St23Items));
+			string refusal = play.Script(Refused);
+			string items = play.Script(St23Items);
 			Assert.Contains("[label] Text: 角を削った！", items);
 			Assert.Contains("[label] Text: 金属板を手に入れた", items);
 			Assert.Contains("[label] Text: 数字が並んでいる", items);
-			play.Run(Cmd("Tenkey;in 713;ClearBtn;q" + Opened));
+			play.Script("Tenkey;press GameManager OnAnswerInput 713;ClearBtn;close" + Opened);
 			Assert.False(play.Host.Find("InputText").activeSelf);
 			Cleared(play, 23, refusal);
 		}
@@ -130,9 +121,9 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st23"))
 		{
-			Assert.Contains("[label] Text: 角が合わない・・・", play.Run(Cmd("Item1;x;u0;Pipe;Plate;Item2")));
+			Assert.Contains("[label] Text: 角が合わない・・・", play.Script("Item1;text;slot0;Pipe;Plate;Item2"));
 			Assert.True(play.Host.Find("Nail").activeSelf);
-			string wrong = play.Run(Cmd("x;Tenkey;in 731;ClearBtn"));
+			string wrong = play.Script("text;Tenkey;press GameManager OnAnswerInput 731;ClearBtn");
 			Assert.Contains("[sound] テンキーエラー", wrong);
 			Assert.Equal(string.Empty, Host.Field(play.Host.Find("GameManager").GetComponent<GM_St23>(), "ClearString"));
 		}
@@ -143,13 +134,13 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st24", 3))
 		{
-			string refusal = play.Run(Cmd(Refused));
-			string items = play.Run(Cmd(St24Items));
+			string refusal = play.Script(Refused);
+			string items = play.Script(St24Items);
 			Assert.Contains("[label] Text: カッターが完成した！", items);
 			Assert.Contains("[sprite] Nail3 = up_front_nail_02", items);
 			Assert.False(play.Host.Find("Nail7").activeSelf);
 			Assert.True(play.Host.Find("DialObj0").activeSelf);
-			play.Run(Cmd("Dial3;Dial4;Dial6;Dial9;Dial10;q" + Opened));
+			play.Script("Dial3;Dial4;Dial6;Dial9;Dial10;close" + Opened);
 			Cleared(play, 24, refusal);
 		}
 	}
@@ -160,13 +151,13 @@ public class Stages21To25Tests
 		using (var play = Start("st24"))
 		{
 			var gm = play.Host.Find("GameManager").GetComponent<GM_St24>();
-			Assert.Contains("[label] Text: ネジ穴があっていない", play.Run(Cmd("Table;TableTop;Book0;Item2;x;u0;Tenkey;Nail0")));
-			play.Run(Cmd("Plate"));
+			Assert.Contains("[label] Text: ネジ穴があっていない", play.Script("Table;TableTop;Book0;Item2;text;slot0;Tenkey;Nail0"));
+			play.Script("Plate");
 			Assert.False(play.Host.Find("DialObj0").activeSelf);
-			play.Run(Cmd("Dial0;Dial3;Dial4;Dial6;Dial9;Dial10"));
+			play.Script("Dial0;Dial3;Dial4;Dial6;Dial9;Dial10");
 			Assert.False((bool)Host.Field(gm, "ClearFlg"));
 			Assert.Equal(new Color(1, 1, 0, 1), play.Host.Find("Dial12").GetComponent<tk2dSprite>().color);
-			play.Run(Cmd("Dial0"));
+			play.Script("Dial0");
 			Assert.Equal(Color.white, play.Host.Find("Dial12").GetComponent<tk2dSprite>().color);
 			Assert.True((bool)Host.Field(gm, "ClearFlg"));
 		}
@@ -177,13 +168,13 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st25", 4))
 		{
-			string refusal = play.Run(Cmd(Refused));
-			string fire = play.Run(Cmd(St25Light + ";Hole;HoleCover;x;Hole;Hole1;x"));
+			string refusal = play.Script(Refused);
+			string fire = play.Script(St25Light + ";Hole;HoleCover;text;Hole;Hole1;text");
 			Assert.Contains("[sound] 火事", fire);
 			Assert.Contains("[label] Text: 本当にまたここから出ていいのか？", fire);
-			string wrong = play.Run(Cmd("Tenkey;in fir;ClearBtn"));
+			string wrong = play.Script("Tenkey;press GameManager OnAnswerInput fir;ClearBtn");
 			Assert.Contains("[sound] テンキーエラー", wrong);
-			play.Run(Cmd("in Fire;ClearBtn;q;Door;wait 1;Clear;wait 1.5"));
+			play.Script("press GameManager OnAnswerInput Fire;ClearBtn;close;Door;wait 1;Clear;wait 1.5");
 			Assert.Equal("bad", PlayerPrefs.GetString("ResultType"));
 			Assert.Contains("[scene] Result", play.All);
 			Cleared(play, 25, refusal);
@@ -195,8 +186,8 @@ public class Stages21To25Tests
 	{
 		using (var play = Start("st25", 0, 1, 2, 3, 4))
 		{
-			Assert.Contains("[label] Text: 点呼が来たら", play.Run(Cmd("Hole;HoleCover;x;Hole;Hole1;x")));
-			play.Run(Cmd(St25Light + ";Hole;Hole1;Hole2;wait 1.5"));
+			Assert.Contains("[label] Text: 点呼が来たら", play.Script("Hole;HoleCover;text;Hole;Hole1;text"));
+			play.Script(St25Light + ";Hole;Hole1;Hole2;wait 1.5");
 			Assert.Equal("true", PlayerPrefs.GetString("ResultType"));
 			Assert.Contains("[scene] Result", play.All);
 			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_25"));
