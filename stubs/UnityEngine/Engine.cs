@@ -177,7 +177,7 @@ namespace UnityEngine
 		}
 
 		// ---- reflection calls ----
-		internal static MethodInfo FindMethod(Type type, string name)
+		public static MethodInfo FindMethod(Type type, string name)
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
@@ -188,14 +188,14 @@ namespace UnityEngine
 			return null;
 		}
 
-		private static object Call(MonoBehaviour mb, string name, object[] args)
+		public static object Call(MonoBehaviour mb, string name, object[] args)
 		{
 			MethodInfo m = FindMethod(mb.GetType(), name);
 			if (m == null) { return null; }
 			return Invoke(mb, m, args);
 		}
 
-		private static object Invoke(MonoBehaviour mb, MethodInfo m, object[] args)
+		public static object Invoke(MonoBehaviour mb, MethodInfo m, object[] args)
 		{
 			try
 			{

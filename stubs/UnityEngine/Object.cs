@@ -64,7 +64,6 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true;
-		internal bool awoken;
 		public Transform transform { get; private set; }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
@@ -77,7 +76,6 @@ namespace UnityEngine
 			transform.Attach(this);
 			components.Add(transform);
 			Engine.Objects.Add(this);
-			awoken = !Engine.Building;
 		}
 
 		public GameObject gameObject { get { return this; } }
