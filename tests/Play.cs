@@ -30,7 +30,8 @@ public sealed class Play : IDisposable
 
 	/// <summary>Runs a script like Run. Commands split at ';' (trimmed, empty ones skipped); one with a space is passed
 	/// as is ("wait 1", "press ..."); a bare word is a tap ("Door" = "tap Door", "Dial0*3" = three taps) except
-	/// text, close and slotN = press "UI Root" TextUnDisp / GimmicUnDisp / UseItem UseItemBoxN.</summary>
+	/// text, close and slotN = press "UI Root" TextUnDisp / GimmicUnDisp / UseItem UseItemBoxN, and left and right
+	/// = the room's arrows ("left*2": twice).</summary>
 	public string Script(string script)
 	{
 		return Run(script.Split(';').Select(c => c.Trim()).Where(c => c.Length > 0).SelectMany(c =>
@@ -38,7 +39,8 @@ public sealed class Play : IDisposable
 			: c == "text" ? new[] { "press \"UI Root\" TextUnDisp" }
 			: c == "close" ? new[] { "press \"UI Root\" GimmicUnDisp" }
 			: c.Length == 5 && c.StartsWith("slot") && char.IsDigit(c[4]) ? new[] { "press \"UI Root\" UseItem UseItemBox" + c[4] }
-			: Enumerable.Repeat("tap " + c.Split('*')[0], c.Contains("*") ? int.Parse(c.Split('*')[1]) : 1)).ToArray());
+			: Enumerable.Repeat(c.Split('*')[0] == "left" || c.Split('*')[0] == "right" ? "press \"UI Root\" StageArrow " + (c.StartsWith("left") ? "LeftBtn" : "RightBtn")
+				: "tap " + c.Split('*')[0], c.Contains("*") ? int.Parse(c.Split('*')[1]) : 1)).ToArray());
 	}
 
 	public string All { get { return string.Join("\n", Host.Lines); } }

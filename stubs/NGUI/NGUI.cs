@@ -1,5 +1,6 @@
 // Stand-in for the NGUI plug-in's widgets: UIWidget (color), UISprite, UILabel, UI2DSprite and
 // UICenterOnChild. Nothing is drawn: the values are kept for the host to show.
+using System.Linq;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -41,9 +42,17 @@ public class UICenterOnChild : MonoBehaviour
 	}
 }
 
-/// <summary>A check box: its state, set when it is tapped.</summary>
+/// <summary>A check box: its state, set when it is tapped; of a group (not 0), only the last one set stays on.</summary>
 public class UIToggle : MonoBehaviour
 {
+	public int group;
 	public bool value { get; set; }
-	public void Set(bool state) { value = state; }
+	public void Set(bool state)
+	{
+		if (state && group != 0)
+		{
+			foreach (UIToggle other in Engine.Objects.Select(g => g.GetComponent<UIToggle>()).Where(t => t != null && t != this && t.group == group)) { other.value = false; }
+		}
+		value = state;
+	}
 }

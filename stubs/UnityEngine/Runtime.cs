@@ -185,9 +185,9 @@ namespace UnityEngine
 
 		private static IEnumerable<Collider2D> Live(int mask)
 		{
-			// The newest object lies on top, as the last drawn.
+			// Nearest the camera (the lowest z) first; of one depth, the newest, as the last drawn.
 			return Engine.Objects.Where(g => g.activeInHierarchy && ((1 << g.layer) & mask) != 0)
-				.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null && c.enabled).Reverse();
+				.Select(g => g.GetComponent<Collider2D>()).Where(c => c != null && c.enabled).Reverse().OrderBy(c => c.transform.position.z);
 		}
 		public static Collider2D OverlapPoint(Vector2 point) { return OverlapPoint(point, DefaultRaycastLayers); }
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
