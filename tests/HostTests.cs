@@ -9,7 +9,7 @@ public class HostTests
 	{
 		using (var play = new Play("Title"))
 		{
-			play.Run("wait 1", "press Title GoStage", "wait 4", "press Tuto Close", "tap Door", "wait 1");
+			play.Run("wait 1", "press Title GoStage", "wait 4", "press Tuto Close", "press \"UI Root\" StageArrow LeftBtn", "tap Door", "wait 1");
 			Assert.Contains("[scene] st1", play.All);
 			Assert.Contains("[animation] Door DoorNo", play.All);
 			play.Run("press \"UI Root\" TextUnDisp", "tap Tenkey", "tap Dial0");

@@ -5,17 +5,6 @@ using Xunit;
 /// <summary>What every stage shares: intro, tutorial, walls, tap input, close-ups, items, hint, menu, clear.</summary>
 public class InterfaceTests
 {
-	// A mouse press on the object, through InputEventTrigger's own path.
-	private static string Press(Play play, string name)
-	{
-		Input.mousePosition = Camera.main.WorldToScreenPoint(play.Host.Find(name).transform.position);
-		Input.mouseDown = Input.mouseHeld = true;
-		int from = play.Host.Lines.Count;
-		play.Host.Frames(1);
-		Input.mouseDown = Input.mouseHeld = false;
-		return string.Join("\n", play.Host.Lines.Skip(from));
-	}
-
 	private static string Sprite(Play play, string name) { return play.Host.Get<UISprite>(name).spriteName; }
 
 	[Fact]
@@ -23,7 +12,7 @@ public class InterfaceTests
 	{
 		using (var play = new Play("st1"))
 		{
-			Assert.DoesNotContain("[sound] タッチ", Press(play, "Window"));
+			Assert.DoesNotContain("[sound] タッチ", play.Run("tap Chair"));
 			Assert.True(play.Host.Find("CutinCollider").activeSelf);
 			play.Run("wait 3");
 			Assert.Equal("0", Sprite(play, "Day/Nums0"));
@@ -31,7 +20,7 @@ public class InterfaceTests
 			Assert.False(play.Host.Find("CutinCollider").activeSelf);
 			Assert.Null(play.Host.Find("Cutin"));
 			Assert.True(play.Host.Find("Tuto").activeSelf);
-			Assert.Contains("[sound] タッチ", Press(play, "Window"));
+			Assert.Contains("[sound] タッチ", play.Run("tap Chair"));
 		}
 		using (var play = new Play("st12"))
 		{
@@ -90,26 +79,23 @@ public class InterfaceTests
 	}
 
 	[Fact]
-	public void U4_MousePressRunsTheGimmickWithPooledEffectSoundAndTween()
+	public void U4_TapRunsTheGimmickWithPooledEffectSoundAndTween()
 	{
 		using (var play = new Play("st1"))
 		{
-			play.Run("wait 3", "press Tuto Close");
-			string printed = Press(play, "Window");
+			string printed = play.Script("wait 3;press Tuto Close;right;Window");
 			Assert.Contains("[sound] タッチ", printed);
 			Assert.Contains("[label] Text: 光がもれている", printed);
 			GameObject effect = play.Host.Find("tapprefab(Clone)");
 			Assert.True(effect.activeSelf);
-			play.Host.Frames(1);
 			Assert.True(play.Host.Find("Window").transform.localScale.x > 0.8f);
 			play.Run("wait 0.5");
 			Assert.False(effect.activeSelf);
 			Assert.Equal(0.8f, play.Host.Find("Window").transform.localScale.x, 3);
-			// A press on no gimmick still plays the effect (the pooled one again) and sound.
-			Input.mousePosition = new Vector3(1, 1, 0);
-			Input.mouseDown = true;
-			play.Host.Frames(1);
-			Input.mouseDown = false;
+			// A finger on the wall where no gimmick is still plays the effect (the pooled one again) and sound.
+			printed = play.Script("text;BG1");
+			Assert.Contains("[sound] タッチ", printed);
+			Assert.DoesNotContain("[label]", printed);
 			Assert.True(effect.activeSelf);
 			Assert.Single(Engine.Objects, g => g.name == "tapprefab(Clone)");
 			Assert.DoesNotContain("[exception]", play.All);
@@ -153,7 +139,7 @@ public class InterfaceTests
 			NGUIManager ui = play.Host.Get<NGUIManager>("UI Root");
 			play.Run("wait 3", "press \"UI Root\" UseItem UseItemBox0");
 			Assert.False(toolT.ItemPushFlg[0]);
-			play.Run("tap Item0", "press \"UI Root\" TextUnDisp");
+			play.Script("right*2;Bed_B;Item0;text");
 			Assert.Equal("item_box_sponge", toolT.ItemBox[0].spriteName);
 			Assert.True(toolT.ItemBox[0].enabled);
 			Assert.False(toolT.ItemBox[1].enabled);
@@ -251,7 +237,7 @@ public class InterfaceTests
 			Assert.Contains("[url] https://twitter.com/intent/tweet?&text=%e8%84%b1", tweet);
 			Assert.Contains("[url] http://line.me/R/msg/text/?%e3%80%8e", play.Run("press \"UI Root\" BtnLinePush"));
 			Assert.Contains("[url] http://bit.ly/1k6V9r7", play.Run("press \"UI Root\" BtnAsobiPush"));
-			play.Run("tap Poster", "press \"UI Root\" TextUnDisp", "tap Poster", "tap Green");
+			play.Script("left;Poster;text;Poster;Green");
 			Assert.True(play.Host.Find("PopUp").activeSelf);
 			Assert.Contains("[url] http://bit.ly/1Phb8Ag", play.Run("press \"UI Root\" PopupDisp"));
 			play.Run("press \"UI Root\" PopupUnDisp");
@@ -269,7 +255,7 @@ public class InterfaceTests
 	{
 		using (var play = new Play("st1"))
 		{
-			play.Run("wait 3", "press Tuto Close", "tap Door", "wait 1", "press \"UI Root\" TextUnDisp");
+			play.Script("wait 3;press Tuto Close;left;Door;wait 1;text");
 			Assert.Contains("[animation] Door DoorNo", play.All);
 			Assert.True(play.Host.Find("Door").GetComponent<Collider2D>().enabled);
 			play.Run("tap Tenkey", "tap Dial0");

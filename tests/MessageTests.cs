@@ -8,7 +8,7 @@ public class MessageTests
 	{
 		using (var play = new Play("st1"))
 		{
-			play.Run("wait 3", "press Tuto Close", "tap Window");
+			play.Script("wait 3;press Tuto Close;right;Window");
 			Assert.Contains("[label] Text: 光がもれている", play.All);
 			Assert.True(play.Host.Find("toolB/TextCloseBtn").activeSelf);
 			Assert.False(play.Host.Find("toolB/RightBtn").activeSelf);

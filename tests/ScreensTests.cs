@@ -39,7 +39,7 @@ public class ScreensTests
 			Assert.Equal(1, Count(play.Run("resume"), "[interstitial] goodad"));
 			Assert.Contains("[interstitial] nend", play.Run("press info MenuBtnPush", "wait 1"));
 
-			play.Run("tap Tenkey", "tap Dial0");
+			play.Run("press info MenuBtnPush", "wait 1", "press \"UI Root\" StageArrow LeftBtn", "tap Tenkey", "tap Dial0");
 			play.Run(Enumerable.Repeat("tap Dial1", 6).Concat(Enumerable.Repeat("tap Dial2", 4)).ToArray());
 			string clear = play.Run("press \"UI Root\" GimmicUnDisp", "tap Door", "wait 1", "tap Clear", "wait 1");
 			Assert.Contains("[webview] 上段バナー hidden\n[webview] レクタングル shown", clear);
@@ -158,13 +158,6 @@ public class ScreensTests
 		}
 	}
 
-	private static void TouchEnds(Play play, string name)
-	{
-		Input.touches = new[] { new Touch { phase = TouchPhase.Ended, position = Camera.main.WorldToScreenPoint(play.Host.Find(name).transform.position) } };
-		play.Host.Frames(1);
-		Input.touches = new Touch[0];
-	}
-
 	[Fact]
 	public void C1_CardsFromProgressNewCardAndPictureByTouch()
 	{
@@ -180,7 +173,7 @@ public class ScreensTests
 			Assert.True(play.Host.Find("PictureObj1").activeInHierarchy);
 			play.Run("press Movie PictureUpOff");
 			Assert.False(play.Host.Find("PictureUpObj").activeSelf);
-			TouchEnds(play, "picture_1");
+			play.Run("tap picture_1");
 			Assert.True(play.Host.Find("PictureObj0").activeInHierarchy);
 			Assert.False(play.Host.Find("PictureObj0").collider.enabled);
 			play.Run("press Movie PicturePopUpOff", "press Movie PictureUpOff", "press Movie MoviePopUpOff");

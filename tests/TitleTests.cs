@@ -130,7 +130,8 @@ public class TitleTests
 		{
 			play.Run("wait 0.5", "press Questionnaire OnAnswer");
 			Assert.False(play.Host.Find("Question").activeSelf);
-			play.Run("press Sex1 Set true", "press Age3 Set true", "press Questionnaire OnTransmission", "wait 0.2");
+			// Of a group of toggles only the last one picked stays on.
+			play.Run("press Sex0 Set true", "press Sex1 Set true", "press Age4 Set true", "press Age3 Set true", "press Questionnaire OnTransmission", "wait 0.2");
 			Assert.Contains("[server] POST http://adserver.example/escapeprison/clear_update.php hash=" + PlayerPrefs.GetString("hash") + "&os=1&sex=2&age=4", play.All);
 			Assert.False(play.Host.Find("Form").activeSelf);
 			UnityEngine.Random.InitState(2);
