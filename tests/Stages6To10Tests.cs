@@ -5,8 +5,8 @@ using Xunit;
 /// <summary>P6-P10: each stage played to the clear through the host, then its lock's rules.</summary>
 public class Stages6To10Tests
 {
-	// The door refuses (and nothing is saved) before the lock is solved.
-	private static void Refused(Play p, string first = "")
+	// The door refuses (and nothing is saved) before the lock is solved; first turns to the door's wall.
+	private static void Refused(Play p, string first)
 	{
 		string o = p.Script("wait 3;" + first + "Door;text;wait 1");
 		Assert.Contains("[animation] Door DoorNo", o);
@@ -14,7 +14,7 @@ public class Stages6To10Tests
 		Assert.Equal(0, PlayerPrefs.GetInt("ClearStageNo", 0));
 	}
 
-	// The door slides open, the clear saves the stage, and the hidden item k shows again on the next start.
+	// From the door's wall: the door slides open, the clear saves the stage, and the hidden item k shows again on the next start.
 	private static void Cleared(Play p, int n, int k)
 	{
 		string o = p.Script("Door;wait 1;Clear;wait 1");
@@ -28,7 +28,8 @@ public class Stages6To10Tests
 		Assert.False(p.Host.Find("Hidden" + (k + 1)).activeSelf);
 	}
 
-	private const string Light = "Pillow;swipe PillowObj0 1.5;PillowObj1;text;LightOff0;text;slot0;LightOff0;text;Hint1;text";
+	// From the door's wall (BG2): the pillow on BG1, the lights on BG2, the hint on BG3.
+	private const string Light = "left;Pillow;PillowObj1;swipe PillowObj0 1.5;PillowObj1;text;right;LightOff0;text;slot0;LightOff0;text;right;Hint1;text";
 
 	[Fact]
 	public void P6_SwipeThePillowTakeTheCoverRemoveTheLightsAndSetTheSwitches()
@@ -36,14 +37,15 @@ public class Stages6To10Tests
 		using (var p = new Play("st6"))
 		{
 			Assert.False(p.Host.Find("Hidden1").activeSelf);
-			Refused(p);
+			Refused(p, "right*2;");
 			string o = p.Script(Light);
+			Assert.Contains("[tap] PillowObj1: not reachable", o);
 			Assert.Contains("[label] Text: 枕カバーを手に入れた", o);
 			Assert.Contains("[label] Text: 熱くて触れない！", o);
 			Assert.Contains("[label] Text: 電球を外した！！", o);
 			Assert.Contains("[label] Text: 壁に何か浮かんでいる！", o);
 			Assert.False(p.Host.Find("LightOff0").activeSelf);
-			p.Script("Tenkey;Dial1;Dial2;Dial4;Dial6;ClearBtn;close");
+			p.Script("left;Tenkey;Dial1;Dial2;Dial4;Dial6;ClearBtn;close");
 			Assert.True(p.Host.Get<tk2dSprite>("Dial10").color == Color.white);
 			PlayerPrefs.SetString("HiddenItem_1", "get");
 			Cleared(p, 6, 1);
@@ -51,13 +53,13 @@ public class Stages6To10Tests
 	}
 
 	[Fact]
-	public void P6_OnlyARightwardDragOfOneAndAHalfUnitsOpensThePillowOnce()
+	public void P6_OnlyARightwardDragOfOneAndAHalfUnitsOpensThePillowAndOnlyOnce()
 	{
 		using (var p = new Play("st6"))
 		{
-			p.Script("wait 3;Pillow;swipe PillowObj0 -2;swipe PillowObj0 1.4");
+			p.Script("wait 3;right;Pillow;swipe PillowObj0 -2;swipe PillowObj0 1.4");
 			Assert.False(p.Host.Find("PillowObj1").activeSelf);
-			string o = p.Script("swipe PillowObj0 1.5;swipe PillowObj0 3");
+			string o = p.Script("swipe PillowObj0 3");
 			Assert.True(p.Host.Find("PillowObj1").activeSelf);
 			Assert.Single(Regex.Matches(o, "枕ジッパー"));
 		}
@@ -68,11 +70,15 @@ public class Stages6To10Tests
 	{
 		using (var p = new Play("st6"))
 		{
-			string o = p.Script("wait 3;Tenkey;Dial1*2;Dial2;Dial4;Dial6;ClearBtn");
+			p.Script("wait 3;right*2;Tenkey");
+			Assert.False(p.Host.Get<tk2dSprite>("Dial10").color == Color.white);
+			p.Script("Dial1");
+			Assert.True(p.Host.Get<tk2dSprite>("Dial10").color == Color.white);
+			string o = p.Script("Dial1;Dial2;Dial4;Dial6;ClearBtn");
 			Assert.Contains("テンキーエラー", o);
 			Assert.False(p.Host.Get<tk2dSprite>("Dial10").color == Color.white);
 			Assert.Contains("テンキークリア", p.Script("Dial1;ClearBtn"));
-			Assert.Contains("[tap] Dial1: not reachable", p.Script("Dial1"));
+			Assert.DoesNotContain("テンキーボタン", p.Script("Dial1"));
 		}
 	}
 
@@ -81,14 +87,15 @@ public class Stages6To10Tests
 	{
 		using (var p = new Play("st7"))
 		{
-			Refused(p);
-			string o = p.Script("Table;TableLeft;TableCenter;Dial0*4;Dial2*2;wait 1.1;Item1;text");
-			Assert.Contains("[tap] TableLeft: not reachable", o);
+			Refused(p, "left;");
+			string o = p.Script("right;Table;TableLeft;TableCenter;Dial0*4;Dial2*2;wait 1.1;Item1;text");
+			Assert.DoesNotContain("引き出し開閉", o);
 			Assert.Contains("[label] Text: ラジオペンチを手に入れた", o);
-			o = p.Script("Pipe;Item0;text;Hole;HoleCover;text;Hole;Item2;text;Tenkey;TenkeyCover0;slot1;TenkeyBase0;text");
+			o = p.Script("right;Pipe;Item0;text;right;Hole;Item2;HoleCover;text;Hole;Item2;text;right;Tenkey;TenkeyCover0;slot1;TenkeyBase0;text");
+			Assert.Contains("[tap] Item2: not reachable", o);
 			Assert.Contains("[label] Text: コードが切れている！", o);
 			Assert.False(p.Host.Find("TenkeyNail0").activeSelf);
-			o = p.Script("slot1;slot0;Tenkey;TenkeyBase0;text;slot1;Tenkey;TenkeyBase0;text");
+			o = p.Script("slot0;Tenkey;TenkeyBase0;text;Tenkey;TenkeyBase0;text");
 			Assert.Contains("[label] Text: コードのビニールを剥いた", o);
 			Assert.Contains("[label] Text: 釘を使って通電させた！", o);
 			Cleared(p, 7, 1);
@@ -113,16 +120,16 @@ public class Stages6To10Tests
 	{
 		using (var p = new Play("st8"))
 		{
-			Refused(p);
-			string o = p.Script("Table;TableTop;Item0;text;Pipe;PipeUp;Nail;slot0;Nail;PipeUp;Item1;text;wait 0.2");
+			Refused(p, "left;");
+			string o = p.Script("right;Table;TableTop;Item0;text;close;right;Pipe;PipeUp;Nail;slot0;Nail;PipeUp;Item1;text;wait 0.2");
 			Assert.Contains("[tap] PipeUp: not reachable", o);
 			Assert.Contains("[label] Text: 缶切りを手に入れた", o);
 			Assert.True(p.Host.Find("BigPipeUp").collider2D.enabled);
-			o = p.Script("Chair;Chair2;Can;text;Chair;Chair2;slot0;Can;text;Chair;Chair2;CanCaver1;text");
+			o = p.Script("close;left;Chair;Chair2;Can;text;Chair2;slot0;Can;text;Chair2;CanCaver1;text;close");
 			Assert.Contains("[label] Text: 手では開けられない", o);
 			Assert.Contains("[label] Text: 缶切りで開けた！", o);
 			Assert.Contains("[label] Text: フタに何か書かれている", o);
-			p.Script("Tenkey;Dial0*3;Dial1*5;Dial2*8;close");
+			p.Script("left;Tenkey;Dial0*3;Dial1*5;Dial2*8;close");
 			PlayerPrefs.SetString("HiddenItem_0", "get");
 			Cleared(p, 8, 0);
 		}
@@ -133,7 +140,7 @@ public class Stages6To10Tests
 	{
 		using (var p = new Play("st8"))
 		{
-			string o = p.Script("wait 3;Tenkey;Dial0*13;Dial1*5;Dial2*7");
+			string o = p.Script("wait 3;left;Tenkey;Dial0*13;Dial1*5;Dial2*7");
 			Assert.Contains("[sprite] TenkeyNumber0 = up_front_lock_dial_0", o);
 			Assert.DoesNotContain("テンキークリア", o);
 			Assert.Contains("テンキークリア", p.Script("Dial2"));
@@ -145,16 +152,19 @@ public class Stages6To10Tests
 	{
 		using (var p = new Play("st9"))
 		{
-			Refused(p);
-			string o = p.Script("Table;TableTop;Item0;text;Bed_T;Item1;Sheet0;Item1;text;Hole;HoleCover;text;Hole;Item2;text");
+			Refused(p, "left;");
+			string o = p.Script("right;Table;TableTop;Item0;text;close;right*2;Bed_T;Item1;Sheet0;Item1;text;Hole;Item2;HoleCover;text;Hole;Item2;text");
 			Assert.Contains("[tap] Item1: not reachable", o);
+			Assert.Contains("[tap] Item2: not reachable", o);
 			Assert.Contains("[label] Text: ヤスリを手に入れた", o);
-			o = p.Script("Pipe;slot2;Handcuffs;text;slot1;slot0;slot0;ItemCup0;wait 0.6;text");
+			o = p.Script("left;Pipe;slot2;Handcuffs;text;slot1;slot0;slot0;ItemCup0;wait 0.6;text");
 			Assert.Contains("[label] Text: 手錠が開いた！", o);
 			Assert.Contains("[label] Text: 錆びが落ちた！", o);
 			Assert.Equal("item_box_cup1", p.Host.Get<UISprite>("ItemBox0").spriteName);
-			Assert.Contains("コップ置く", p.Script("Table;TableTop;slot0;Cups;close"));
-			p.Script("Tenkey;Dial0;Dial3;Dial1;Dial8;ClearBtn;close");
+			Assert.False(p.Host.Find("Cups").renderer.enabled);
+			Assert.Contains("コップ置く", p.Script("left;Table;TableTop;slot0;Cups;close;close"));
+			Assert.True(p.Host.Find("Cups").renderer.enabled);
+			p.Script("left;Tenkey;Dial0;Dial3;Dial1;Dial8;ClearBtn;close");
 			PlayerPrefs.SetString("HiddenItem_2", "get");
 			Cleared(p, 9, 2);
 		}
@@ -165,10 +175,11 @@ public class Stages6To10Tests
 	{
 		using (var p = new Play("st9"))
 		{
-			string o = p.Script("wait 3;Tenkey;Dial0;Dial3;Dial1;ClearBtn");
-			Assert.Contains("テンキーエラー", o);
+			p.Script("wait 3;left;Tenkey;Dial0;Dial3;Dial1");
+			Assert.True(p.Host.Find("TenkeyNumber0").renderer.enabled);
+			Assert.Contains("テンキーエラー", p.Script("ClearBtn"));
 			Assert.False(p.Host.Find("TenkeyNumber0").renderer.enabled);
-			o = p.Script("Dial0;Dial3;Dial1;Dial8;Dial9");
+			p.Script("Dial0;Dial3;Dial1;Dial8;Dial9");
 			Assert.Equal("8", p.Host.Get<tk2dSprite>("TenkeyNumber0").GetCurrentSpriteDef().name);
 			Assert.Contains("テンキークリア", p.Script("ClearBtn"));
 		}
@@ -180,15 +191,16 @@ public class Stages6To10Tests
 		using (var p = new Play("st10"))
 		{
 			Assert.Contains("[label] Text: 洗濯物の回収に来ている", p.All);
-			Refused(p, "text;");
-			string o = p.Script("Chair;Chair2;Item0;text;Trolley0;Item2;text;Trolley0;slot0;Tire;wait 2.1;Trolley1;text");
+			Refused(p, "text;right*2;");
+			string o = p.Script("left*2;Chair;Chair2;Item0;text;close;left;Trolley0;Item2;text;Trolley0;slot0;Tire;wait 2.1;Trolley1;text");
 			Assert.Contains("[label] Text: ネジを外した！", o);
 			Assert.Contains("[label] Text: 洗濯物が散らばっている", o);
-			o = p.Script("Bed_T;Sheet0;Item1;text;Sink;Tap;Cap1;wait 1.1;slot0;Cap0;text;slot0;slot0;Scocs02;Scocs03;text");
+			o = p.Script("right*2;Bed_T;Item1;Sheet0;Item1;text;left;Sink;Tap;Cap1;wait 1.1;slot0;Cap0;text;slot0;slot0;Scocs02;Scocs03;text");
+			Assert.Contains("[tap] Item1: not reachable", o);
 			Assert.Contains("[label] Text: 靴下がキレイになった", o);
 			Assert.Contains("[label] Text: 模様が描かれている", o);
 			Assert.Equal("item_box_socs_02", p.Host.Get<UISprite>("ItemBox0").spriteName);
-			p.Script("Tenkey;Dial6;Dial2;Dial4;ClearBtn;close");
+			p.Script("right*2;Tenkey;Dial6;Dial2;Dial4;ClearBtn;close");
 			Cleared(p, 10, 2);
 		}
 	}
@@ -198,9 +210,10 @@ public class Stages6To10Tests
 	{
 		using (var p = new Play("st10"))
 		{
-			string o = p.Script("wait 3;text;Tenkey;Dial6;Dial2;Dial3;Dial4;ClearBtn");
+			string o = p.Script("wait 3;text;right*2;Tenkey;Dial6;Dial2;Dial3;Dial4");
 			Assert.DoesNotContain("st3_a_4", o);
-			Assert.Contains("テンキーエラー", o);
+			Assert.True(p.Host.Find("Alphabet0").renderer.enabled);
+			Assert.Contains("テンキーエラー", p.Script("ClearBtn"));
 			Assert.False(p.Host.Find("Alphabet0").renderer.enabled);
 			Assert.Contains("テンキークリア", p.Script("Dial6;Dial2;Dial4;ClearBtn"));
 		}
