@@ -7,12 +7,12 @@ using Xunit;
 /// </summary>
 public class Stages1To5Tests
 {
-	// A stage with the hidden item of stage 3 already found: the door refuses before the lock.
+	// A stage with the hidden item of stage 3 already found: the door (on the wall left of the first) refuses before the lock.
 	private static Play Start(string scene)
 	{
 		var play = new Play();
 		PlayerPrefs.SetString("HiddenItem_0", "get");
-		string output = play.Script("load " + scene + ";wait 3;Door;wait 1;text");
+		string output = play.Script("load " + scene + ";wait 3;left;Door;wait 1;text");
 		Assert.Contains("[animation] Door DoorNo", output);
 		Assert.Contains("[label] Text: 開きそうにない", output);
 		Assert.True(play.Host.Find("Door").collider2D.enabled);
@@ -42,26 +42,27 @@ public class Stages1To5Tests
 			Assert.Equal(0f, Alpha(play, "sink_cap_sprite"));
 			play.Script("Tap;wait 1.5");
 			Assert.Equal(1f, Alpha(play, "sink_cap_sprite"));
-			Assert.Contains("not reachable", play.Script("Cap0;Cap1"));
+			// While the sink drains, its caps take no touch.
+			play.Script("Cap0;Cap1");
+			Assert.True(play.Host.Find("Cap1").activeSelf);
 			play.Script("wait 1.5;Tap;Cap1;wait 1.5");
 			Assert.Equal(0f, Alpha(play, "sink_cap_sprite"));
-			play.Script("Toilet;Cover1;Code;wait 0.5");
+			play.Script("close;right;Toilet;Cover1;Code;wait 0.5");
 			Assert.False(play.Host.Find("Cover1").activeSelf);
 			Assert.False(play.Host.Find("Code").collider2D.enabled);
 			play.Script("wait 4");
 			Assert.True(play.Host.Find("Code").collider2D.enabled);
 			Assert.Equal(1f, Alpha(play, "toilet_water0"));
 			float y = play.Host.Find("TankCover").transform.localPosition.y;
-			play.Script("Tank;TankCover");
+			play.Script("close;Tank;TankCover");
 			Assert.Equal(1.58f, play.Host.Find("TankCover").transform.localPosition.y);
-			play.Script("TankCover;Bed_T;Sheet0;Pillow;Hole;HoleCover");
+			play.Script("TankCover;close;right;Bed_T;Sheet0;close;Pillow;Hole;HoleCover");
 			Assert.Equal(y, play.Host.Find("TankCover").transform.localPosition.y);
 			Assert.False(play.Host.Find("Sheet0").activeSelf);
 			Assert.Equal(3.7f, play.Host.Find("Pillow").transform.localPosition.y);
 			Assert.False(play.Host.Find("HoleCover").activeSelf);
 			Assert.True(play.Host.Find("hole").activeSelf);
-			play.Script("load BaseRoom;wait 3;Door;wait 1");
-			Assert.Contains("Door DoorNo", play.Script("Door;wait 1"));
+			Assert.Contains("Door DoorNo", play.Script("load BaseRoom;wait 3;left;Door;wait 1"));
 			Assert.True(play.Host.Find("Door").collider2D.enabled);
 			Assert.DoesNotContain("[exception]", play.All);
 		}
@@ -72,10 +73,9 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st1"))
 		{
-			string output = play.Script("Trush;text;Sink;Tap;text;Sink;Cap1;wait 1.5;text;"
-				+ "Toilet;Cover1;Cover0;text;Toilet;Code;wait 5;text;"
-				+ "Hole;HoleCover;text;Hole;Hole2;text;Poster;Green;"
-				+ "Tenkey;Dial0;Dial1*6;Dial2*4");
+			string output = play.Script("right;Trush;text;Sink;Tap;text;Sink;Cap1;wait 1.5;text;"
+				+ "right;Toilet;Code;wait 5;text;right;Hole;HoleCover;text;Hole;Hole2;text;"
+				+ "right;Tenkey;Dial0;Dial1*6;Dial2*4");
 			Assert.Contains("[label] Text: 水が溜まっている", output);
 			Assert.Contains("[sprite] Dirt0 = up_rear_toilet_no_02", output);
 			Assert.Contains("[label] Text: 数字が現れた！", output);
@@ -90,7 +90,7 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st1"))
 		{
-			string output = play.Script("wait 3;Tenkey;Dial0*10");
+			string output = play.Script("wait 3;left;Tenkey;Dial0*10");
 			Assert.EndsWith("TenkeyNumber3 = up_front_lock_dial_0", output.Split('\n').Last(l => l.StartsWith("[sprite]")));
 			output = play.Script("Dial0;Dial1*6;Dial2*3;close;Door");
 			Assert.DoesNotContain("テンキークリア", output);
@@ -103,10 +103,9 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st2"))
 		{
-			Assert.Contains("not reachable", play.Script("Bed_T;Dirt0"));
-			string output = play.Script("Sheet0;Dirt0;text;Bed_B;Item0;text;slot0;slot0;Sponge;"
-				+ "press \"UI Root\" GimmicItemUnDisp;slot0;Bed_T;Dirt0;wait 1.5;text;"
-				+ "Tenkey;Dial0;Dial0;Dial1;Dial1;ClearBtn");
+			Assert.Contains("Dirt0: not reachable", play.Script("left;Bed_T;Dirt0"));
+			string output = play.Script("Sheet0;Dirt0;text;Bed_B;Item0;text;slot0;Bed_T;Dirt0;wait 1.5;text;"
+				+ "right;Tenkey;Dial0;Dial0;Dial1;Dial1;ClearBtn");
 			Assert.Contains("[label] Text: シーツが汚れている", output);
 			Assert.Contains("[label] Text: スポンジを手に入れた", output);
 			Assert.Contains("[label] Text: マークがあらわれた！", output);
@@ -122,7 +121,7 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st2"))
 		{
-			Assert.Contains("テンキーエラー", play.Script("wait 3;Tenkey;ClearBtn"));
+			Assert.Contains("テンキーエラー", play.Script("wait 3;left;Tenkey;ClearBtn"));
 			string output = play.Script("Dial2*3");
 			Assert.Contains("Dial2 = up_front_lock_btn_03\n", output);
 			Assert.EndsWith("Dial6 = up_front_lock_btn_02", output.TrimEnd());
@@ -137,18 +136,20 @@ public class Stages1To5Tests
 		using (var play = new Play("st3"))
 		{
 			Assert.False(play.Host.Find("Hidden0").activeSelf);
-			Assert.Contains("Door DoorNo", play.Script("wait 3;Door;wait 1;text"));
-			string output = play.Script("Pipe;text;Pipe;Nail;text;Bed_B;Item0;text;"
+			// The door and the lock are on the third wall, the pipe and the bed on the second, the hidden item on the fourth.
+			Assert.Contains("Door DoorNo", play.Script("wait 3;right*2;Door;wait 1;text"));
+			string output = play.Script("left;Pipe;Nail;text;Bed_B;Item0;text;"
 				+ "Pipe;PipeUp;slot0;BigPipeUp0");
 			Assert.Contains("[label] Text: ネジが緩んでいる！", output);
 			Assert.Contains("[label] Text: 懐中電灯を手に入れた", output);
 			Assert.True(play.Host.Find("BigPipeUp1").activeSelf);
+			// The flashlight put back (its close-up, then the slot again) undoes the pipe.
 			play.Script("slot0;slot0");
 			Assert.False(play.Host.Find("BigPipeUp1").activeSelf);
-			play.Script("close;Item1;wait 4");
+			play.Script("press \"UI Root\" GimmicItemUnDisp;right*2;Item1;wait 4");
 			Assert.Equal("get", PlayerPrefs.GetString("HiddenItem_0", "none"));
 			Assert.True(play.Host.Find("Hidden0").activeSelf);
-			play.Script("Tenkey;Dial1*5;Dial2*4;ClearBtn");
+			play.Script("left;Tenkey;Dial1*5;Dial2*4;ClearBtn");
 			Clears(play, 3);
 			play.Script("load st3;wait 1");
 			Assert.True(play.Host.Find("Hidden0").activeSelf);
@@ -160,7 +161,7 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st3"))
 		{
-			Assert.Contains("テンキーエラー", play.Script("wait 3;Tenkey;Dial1;ClearBtn"));
+			Assert.Contains("テンキーエラー", play.Script("wait 3;left*2;Tenkey;Dial1;ClearBtn"));
 			string output = play.Script("Dial0*6");
 			Assert.EndsWith("Dial3 = up_front_lock_btn_0", output.TrimEnd());
 			Assert.Contains("テンキークリア", play.Script("Dial1*4;Dial2*4;ClearBtn"));
@@ -172,7 +173,8 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st4"))
 		{
-			string output = play.Script("Table;TableTop;Book0;text;Poster;Zoo;text;Poster;Elephant;text;"
+			// The text over the table top closes back to the table's close-up.
+			string output = play.Script("right;Table;TableTop;Book0;text;close;left;Poster;Zoo;text;Poster;Elephant;text;"
 				+ "Tenkey;Dial4;Dial8;Dial0;Dial6;Dial2;ClearBtn");
 			Assert.Contains("[sound] 本開く", output);
 			Assert.True(play.Host.Find("Book1").activeSelf);
@@ -189,7 +191,7 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st4"))
 		{
-			Assert.Contains("テンキーエラー", play.Script("wait 3;Tenkey;Dial4;Dial8;ClearBtn"));
+			Assert.Contains("テンキーエラー", play.Script("wait 3;left;Tenkey;Dial4;Dial8;ClearBtn"));
 			Assert.False(play.Host.Find("Alphabet0").renderer.enabled);
 			Assert.False(play.Host.Find("Alphabet1").renderer.enabled);
 			Assert.DoesNotContain("Alphabet1", play.Script("Dial4"));
@@ -204,9 +206,8 @@ public class Stages1To5Tests
 	{
 		using (var play = Start("st5"))
 		{
-			string output = play.Script("Table;TableTop;Memo;MemoObj;text;Bed_B;Item0;text;slot0;"
-				+ "Tenkey;Nail0;Nail1;Nail2;Nail3;Plate;"
-				+ "Dial0;Dial0;Dial1;Dial2*3");
+			string output = play.Script("right;Table;TableTop;Memo;text;right*2;Bed_B;Item0;text;slot0;"
+				+ "right;Tenkey;Nail0;Nail1;Nail2;Nail3;Plate;Dial0;Dial0;Dial1;Dial2*3");
 			Assert.Contains("[label] Text: 何かのメモだ", output);
 			Assert.Equal("item_box_coin", play.Host.Get<UISprite>("ItemBox0").spriteName);
 			Assert.False(play.Host.Find("Plate").activeSelf);
@@ -222,11 +223,12 @@ public class Stages1To5Tests
 	{
 		using (var play = new Play("st5"))
 		{
-			Assert.DoesNotContain("蛇口", play.Script("wait 3;Tenkey;Nail0"));
-			play.Script("close;Bed_B;Item0;text;slot0;Tenkey;Nail0;Nail1;Nail2;Plate");
+			Assert.DoesNotContain("蛇口", play.Script("wait 3;left;Tenkey;Nail0"));
+			play.Script("close;left;Bed_B;Item0;text;slot0;right;Tenkey;Nail0;Nail1;Nail2;Plate");
 			Assert.True(play.Host.Find("Plate").activeSelf);
-			Assert.False(play.Host.Find("DialObj0").activeSelf);
-			play.Script("Dial3*4;Dial0;Dial0;Dial1");
+			// The dials lie under the plate: not reachable while one screw holds it.
+			Assert.Contains("Dial0: not reachable", play.Script("Dial0"));
+			play.Script("Nail3;Plate;Dial3*4;Dial0;Dial0;Dial1");
 			Assert.Equal(-0.8f, play.Host.Find("Dial3").transform.localPosition.y);
 			Assert.Equal(-0.2f, play.Host.Find("Dial7").transform.localPosition.y);
 			Assert.Contains("テンキークリア", play.Script("Dial2*3"));
