@@ -29,18 +29,38 @@ public sealed class Play : IDisposable
 	}
 
 	/// <summary>Runs a script like Run. Commands split at ';' (trimmed, empty ones skipped); one with a space is passed
-	/// as is ("wait 1", "press ..."); a bare word is a tap ("Door" = "tap Door", "Dial0*3" = three taps) except
-	/// text, close and slotN = press "UI Root" TextUnDisp / GimmicUnDisp / UseItem UseItemBoxN, and left and right
-	/// = the room's arrows ("left*2": twice).</summary>
+	/// as is ("wait 1", "press ..."); a bare word is a tap ("Door" = "tap Door", "Dial0*3" = three taps) except the
+	/// toolbar buttons: text, close, left, right and slotN (see Button), pressed only while they show.</summary>
 	public string Script(string script)
 	{
-		return Run(script.Split(';').Select(c => c.Trim()).Where(c => c.Length > 0).SelectMany(c =>
-			c.Contains(" ") ? new[] { c }
-			: c == "text" ? new[] { "press \"UI Root\" TextUnDisp" }
-			: c == "close" ? new[] { "press \"UI Root\" GimmicUnDisp" }
-			: c.Length == 5 && c.StartsWith("slot") && char.IsDigit(c[4]) ? new[] { "press \"UI Root\" UseItem UseItemBox" + c[4] }
-			: Enumerable.Repeat(c.Split('*')[0] == "left" || c.Split('*')[0] == "right" ? "press \"UI Root\" StageArrow " + (c.StartsWith("left") ? "LeftBtn" : "RightBtn")
-				: "tap " + c.Split('*')[0], c.Contains("*") ? int.Parse(c.Split('*')[1]) : 1)).ToArray());
+		int from = Host.Lines.Count;
+		foreach (string c in script.Split(';').Select(c => c.Trim()).Where(c => c.Length > 0))
+		{
+			if (c.Contains(" ")) { Host.Run(c); continue; }
+			string[] w = c.Split('*');
+			string[] button = Button(w[0]);
+			for (int i = 0; i < (w.Length > 1 ? int.Parse(w[1]) : 1); i++)
+			{
+				if (button == null) { Host.Run("tap " + w[0]); continue; }
+				GameObject go = Host.Find(button[0]);
+				Assert.True(go != null && go.activeInHierarchy && (go.collider2D == null || go.collider2D.enabled), c + ": the button is not showing");
+				Host.Run("press \"UI Root\" " + button[1]);
+			}
+		}
+		return string.Join("\n", Host.Lines.Skip(from));
+	}
+
+	// The button a player presses for a shorthand, and the message it sends to the UI Root.
+	private static string[] Button(string word)
+	{
+		switch (word)
+		{
+			case "text": return new[] { "toolB/TextCloseBtn", "TextUnDisp" };
+			case "close": return new[] { "toolB/UpCloseBtn", "GimmicUnDisp" };
+			case "left": return new[] { "toolB/LeftBtn", "StageArrow LeftBtn" };
+			case "right": return new[] { "toolB/RightBtn", "StageArrow RightBtn" };
+		}
+		return word.Length == 5 && word.StartsWith("slot") && char.IsDigit(word[4]) ? new[] { "UseItemBox" + word[4], "UseItem UseItemBox" + word[4] } : null;
 	}
 
 	public string All { get { return string.Join("\n", Host.Lines); } }

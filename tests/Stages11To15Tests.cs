@@ -13,7 +13,7 @@ public class Stages11To15Tests
 		play.Host.Load("st" + n);
 		Assert.True(play.Host.Find(hidden.Replace("Item_", "")).activeSelf);
 		Assert.False(play.Host.Find("Hidden0").activeSelf);
-		string refused = play.Script("wait 3;text;" + toDoor + ";Door;wait 1;text");
+		string refused = play.Script("wait 3;" + toDoor + ";Door;wait 1;text");
 		Assert.Contains("[animation] Door DoorNo", refused);
 		Assert.Contains("開きそうにない", refused);
 		string end = play.Script(solution + "Door;wait 1;Clear;wait 1");
@@ -48,7 +48,7 @@ public class Stages11To15Tests
 			// A bare stand only turns and says it has no bulb; no digit shows, nor the bulb before the pillow is lifted.
 			Assert.Contains("電球が付いてない", play.Script("wait 3;Table;TableTop;BlueStand;text;close"));
 			Assert.All(new[] { 0, 1, 2, 3 }, i => Assert.False(play.Host.Find("DeskNum" + i).GetComponent<SpriteRenderer>().enabled));
-			Assert.DoesNotContain("青い電球", play.Script("left*2;Item1"));
+			Assert.Contains("[tap] Item1: not reachable", play.Script("left*2;Item1"));
 			string wrap = play.Script("Tenkey;Dial0*10");
 			Assert.EndsWith("TenkeyNumber4 = up_front_lock_dial_0", wrap);
 			string wrong = play.Script("Dial0*8;Dial1*6;Dial2*9;Dial3*8;close;Door;wait 1");
@@ -95,7 +95,7 @@ public class Stages11To15Tests
 	[Fact]
 	public void P13_ShelfInOrderShowsTheShineAndTheWireFetchesTheKey()
 	{
-		using (var play = Clear(13, "left*2", Wire13 + "right;Bed_T;Sheet0;Item2;text;right*2;Shelf;Book0;Book4;Book1;Book4;wait 1;"
+		using (var play = Clear(13, "text;left*2", Wire13 + "right;Bed_T;Sheet0;Item2;text;right*2;Shelf;Book0;Book4;Book1;Book4;wait 1;"
 			+ "slot0;Shine;WireLong;Item3;text;slot0;left;Tenkey;KeyHole;close;", "HiddenItem_1"))
 		{
 			Assert.Contains("本の貸し出しが巡回で来ている", play.All);

@@ -104,7 +104,7 @@ public class Stages16To20Tests
 		{
 			Assert.Contains("[label] Text: 開きそうにない", play.Script("wait 3;left*2;Door;wait 1;text;right*2"));
 			// The mirror in the tank is neither seen nor taken before the lid is lifted.
-			Assert.DoesNotContain("鏡を手に入れた", play.Script("right;Tank;Item0;close;left"));
+			Assert.Contains("[tap] Item0: not reachable", play.Script("right;Tank;Item0;close;left"));
 			Assert.Contains("[label] Text: コインを手に入れた", play.Script(Open18));
 			Assert.Equal("get", PlayerPrefs.GetString("HiddenItem_4"));
 			Assert.Contains("テンキークリア", play.Script("slot3;Coin0;slot2;Coin1;slot1;Coin2;ClearBtn;close"));
