@@ -145,9 +145,10 @@ public class GM_St1 : MonoBehaviour {
 		// named SavetoSaver existing in the scene.
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds (0.3f);
-		// Unlike Start, this branch does not check AdManager for null.
-		Singleton <AdManager>.Instance.BannerHide ( "上段バナー" );
-		Singleton <AdManager>.Instance.RectangleShow (string.Empty);
+		if ( Singleton<AdManager>.Instance != null) {
+			Singleton <AdManager>.Instance.BannerHide ( "上段バナー" );
+			Singleton <AdManager>.Instance.RectangleShow (string.Empty);
+		}
 		ui.RectangleDisp ();
 	}
 

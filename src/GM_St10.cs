@@ -62,8 +62,7 @@ public class GM_St10 : MonoBehaviour
     {
         //ステージ開始SE
         AudioController.Play("ステージ開始");
-        // The ad manager may be missing here, so this is checked. ClearAnime uses it without such
-        // a check.
+        // The ad manager may be missing here, so this is checked, as in ClearAnime.
         if (Singleton<AdManager>.Instance != null)
         {
             Singleton<AdManager>.Instance.BannerShow("上段バナー");
@@ -197,8 +196,11 @@ public class GM_St10 : MonoBehaviour
         GameObject.Find("SavetoSaver").SendMessage("StageSave");
         // The short wait separates the save from the banner/rectangle ad switch.
         yield return new WaitForSeconds(0.3f);
-        Singleton<AdManager>.Instance.BannerHide("上段バナー");
-        Singleton<AdManager>.Instance.RectangleShow("");
+        if (Singleton<AdManager>.Instance != null)
+        {
+            Singleton<AdManager>.Instance.BannerHide("上段バナー");
+            Singleton<AdManager>.Instance.RectangleShow("");
+        }
         ui.RectangleDisp();
     }
     #endregion

@@ -229,8 +229,10 @@ public class GM_St11 : MonoBehaviour {
 
 		//広告を隠す
 		yield return new WaitForSeconds( 0.3f );
-		Singleton<AdManager>.Instance.BannerHide( "上段バナー" );
-		Singleton<AdManager>.Instance.RectangleShow( string.Empty );
+		if( Singleton<AdManager>.Instance != null ){
+			Singleton<AdManager>.Instance.BannerHide( "上段バナー" );
+			Singleton<AdManager>.Instance.RectangleShow( string.Empty );
+		}
 
 		ui.RectangleDisp();
 	}

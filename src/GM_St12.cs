@@ -244,8 +244,11 @@ public class GM_St12 : MonoBehaviour
         Debug.Log("あとで乱数");
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds(0.3f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if (Singleton<AdManager>.Instance != null)
+		{
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
 	}
 

@@ -90,7 +90,7 @@ public class GM_St13 : MonoBehaviour
 	//ギミックにイベントを割り当てます
 	void	Start(){
 		AudioController.Play("ステージ開始");
-		// The banner calls are guarded here, but ClearAnime calls AdManager without a guard.
+		// The banner calls are guarded, as in ClearAnime.
 		if(Singleton<AdManager>.Instance != null){
 			Singleton<AdManager>.Instance.BannerShow("上段バナー");
 			Singleton<AdManager>.Instance.BannerShow("下段バナー");
@@ -197,8 +197,10 @@ public class GM_St13 : MonoBehaviour
 		// object is absent from the scene.
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds(0.3f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow ("");
+		if(Singleton<AdManager>.Instance != null){
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow ("");
+		}
 		ui.RectangleDisp();
 	}
 

@@ -150,8 +150,10 @@ public class GM_St14 : MonoBehaviour {
 		// Saves before the ad change; the 0.3 s wait below only delays the banner swap.
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds(0.3f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if (Singleton<AdManager>.Instance != null) {
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
 	}
 // クリアゲートの開閉

@@ -241,8 +241,11 @@ public class GM_St15 : MonoBehaviour
 		
 		yield return new WaitForSeconds(0.3f);
 		
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if(Singleton<AdManager>.Instance != null)
+		{
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
 	}
 	

@@ -218,8 +218,10 @@ public class GM_St16 : MonoBehaviour
 		// A short wait after the save message and before the banner is swapped for the rectangle
 		// ad.
 		yield return new WaitForSeconds(0.3f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow( string.Empty );
+		if( Singleton<AdManager>.Instance != null ) {
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow( string.Empty );
+		}
 		ui.RectangleDisp();
 	}
 

@@ -231,10 +231,11 @@ public class GM_St17 : MonoBehaviour
 		// SendMessage would then throw.
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds(0.3f);
-		// The banners are hidden 0.3 s after the save, and AdManager must exist here, although
-		// Start checks it for null.
-		Singleton<AdManager>.Instance.BannerHide( "上段バナー" );
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		// The banners are hidden 0.3 s after the save.
+		if (Singleton<AdManager>.Instance != null) {
+			Singleton<AdManager>.Instance.BannerHide( "上段バナー" );
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
 	}
 

@@ -68,7 +68,7 @@ public class GM_St18 : MonoBehaviour {
 
 	private void Start () {
 		AudioController.Play("ステージ開始");
-		// Banners are skipped when no AdManager exists, but ClearAnime calls it unchecked.
+		// Banners are skipped when no AdManager exists, as in ClearAnime.
 		if(Singleton<AdManager>.Instance != null)
 		{
 			Singleton<AdManager>.Instance.BannerShow("上段バナー");
@@ -213,8 +213,11 @@ public class GM_St18 : MonoBehaviour {
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 
 		yield return new WaitForSeconds(0.3f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if(Singleton<AdManager>.Instance != null)
+		{
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
 	}
 

@@ -206,9 +206,10 @@ public class GM_St19 : MonoBehaviour {
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		
 		yield return new WaitForSeconds(0.3f);
-		// Unlike Start, this does not check the AdManager instance for null.
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if(Singleton<AdManager>.Instance != null) {
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
 	}
 

@@ -152,9 +152,11 @@ public class GM_St2 : MonoBehaviour
 
         yield return new WaitForSeconds(0.3f);
 
-        // Unlike Start, these calls do not null-check the AdManager instance.
-        Singleton<AdManager>.Instance.BannerHide("上段バナー");
-        Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+        if (Singleton<AdManager>.Instance != null)
+        {
+            Singleton<AdManager>.Instance.BannerHide("上段バナー");
+            Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+        }
         ui.RectangleDisp();
     }
     private void DoorTap() 

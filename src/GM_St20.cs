@@ -195,10 +195,11 @@ public class GM_St20 : MonoBehaviour
 
 		yield return new WaitForSeconds(0.3f);
 
-		// AdManager is null-checked in Start but not here, so reaching this line needs the
-		// singleton to exist.
-		Singleton<AdManager>.Instance.BannerHide ("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow (string.Empty);
+		if(Singleton<AdManager>.Instance != null)
+		{
+			Singleton<AdManager>.Instance.BannerHide ("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow (string.Empty);
+		}
 
 		ui.RectangleDisp();
 	}

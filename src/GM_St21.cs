@@ -236,9 +236,10 @@ public class GM_St21 : MonoBehaviour
 
 		yield return new WaitForSeconds (0.3f);
 
-		// Unlike in Start, there is no null check on AdManager here.
-		Singleton<AdManager>.Instance.BannerHide ("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow (string.Empty);
+		if (Singleton<AdManager>.Instance != null) {
+			Singleton<AdManager>.Instance.BannerHide ("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow (string.Empty);
+		}
 		//クリア画面遷移
 		ui.RectangleDisp ();
 	}

@@ -90,8 +90,7 @@ public class GM_St22 : MonoBehaviour
     {
         AudioController.Play("ステージ開始");
 
-        // The null check covers the banners here only. ClearAnime calls the AdManager instance
-        // without this check.
+        // The banners are skipped when there is no AdManager, as in ClearAnime.
         if (Singleton<AdManager>.Instance != null)
         {
             Singleton<AdManager>.Instance.BannerShow("上段バナー");
@@ -222,8 +221,11 @@ public class GM_St22 : MonoBehaviour
         // The short wait gives the save a frame before the top banner is swapped for the rectangle
         // ad.
         yield return new WaitForSeconds(0.3f);
-        Singleton<AdManager>.Instance.BannerHide("上段バナー");
-        Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+        if (Singleton<AdManager>.Instance != null)
+        {
+            Singleton<AdManager>.Instance.BannerHide("上段バナー");
+            Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+        }
         ui.RectangleDisp();
     }
 

@@ -174,8 +174,10 @@ public class GM_St23 : MonoBehaviour
 
         // The ad banner and rectangle are shown 0.3 s after the save is requested.
         yield return new WaitForSeconds(0.3f);
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if(Singleton<AdManager>.Instance != null){
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
     }
 

@@ -235,9 +235,11 @@ public class GM_St24 : MonoBehaviour
 		// first, so this runs only once.
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds(0.3f);
-		// Unlike Start, this does not check AdManager for null.
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton <AdManager>.Instance.RectangleShow(string.Empty);
+		if (Singleton <AdManager>.Instance != null)
+		{
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton <AdManager>.Instance.RectangleShow(string.Empty);
+		}
         ui.RectangleDisp();
 	}
 	#endregion

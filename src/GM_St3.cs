@@ -183,10 +183,11 @@ private IEnumerator ClearAnime()
     // otherwise and the call throws.
     GameObject.Find("SavetoSaver").SendMessage("StageSave");
     yield return new WaitForSeconds(0.3f);
-    // Unlike Start, this does not check AdManager for null, so the ad calls need the singleton to
-    // exist.
-    Singleton<AdManager>.Instance.BannerHide("上段バナー");
-    Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+    if (Singleton<AdManager>.Instance != null)
+    {
+        Singleton<AdManager>.Instance.BannerHide("上段バナー");
+        Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+    }
     ui.RectangleDisp();
 }
 

@@ -191,8 +191,10 @@ public class GM_St4 : MonoBehaviour{
 
 		// Only the top banner is hidden; the bottom one shown in Start stays up under the
 		// rectangle ad.
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if(Singleton<AdManager>.Instance != null){
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 
 		ui.RectangleDisp();
 

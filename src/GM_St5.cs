@@ -52,8 +52,7 @@ public class GM_St5 : MonoBehaviour {
 
 		AudioController.Play("ステージ開始");
 
-		// The banners are skipped when there is no AdManager. ClearAnime calls it without this
-		// test.
+		// The banners are skipped when there is no AdManager, as in ClearAnime.
 		if(Singleton<AdManager>.Instance != null)
 		{
 			Singleton<AdManager>.Instance.BannerShow("上段バナー");
@@ -168,8 +167,11 @@ public class GM_St5 : MonoBehaviour {
 		yield return new WaitForSeconds(0.3f);
 
 		// フラッシュ表示
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if(Singleton<AdManager>.Instance != null)
+		{
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp();
 	}
 

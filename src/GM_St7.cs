@@ -199,8 +199,11 @@ public class GM_St7 : MonoBehaviour
         // and this line throws.
         GameObject.Find("SavetoSaver").SendMessage("StageSave");
         yield return new WaitForSeconds(0.3f);
-        AdManager.Instance.BannerHide("上段バナー");
-        AdManager.Instance.RectangleShow(string.Empty);
+        if (AdManager.Instance != null)
+        {
+            AdManager.Instance.BannerHide("上段バナー");
+            AdManager.Instance.RectangleShow(string.Empty);
+        }
         ui.RectangleDisp();
     }
 

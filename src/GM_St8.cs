@@ -170,10 +170,11 @@ public class GM_St8 : MonoBehaviour {
 		// shows. Find returns null if no object has that name.
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds(0.3f);
-		// Unlike Start, this does not check the AdManager instance for null.
-		Singleton<AdManager>.Instance.BannerHide("上段バナー");
+		if(Singleton<AdManager>.Instance != null){
+			Singleton<AdManager>.Instance.BannerHide("上段バナー");
 
-		Singleton<AdManager>.Instance.RectangleShow("");
+			Singleton<AdManager>.Instance.RectangleShow("");
+		}
 		ui.RectangleDisp();
 	}
 	

@@ -145,8 +145,10 @@ public class GM_St9 : MonoBehaviour {
 		// follows does not finish.
 		GameObject.Find("SavetoSaver").SendMessage("StageSave");
 		yield return new WaitForSeconds (0.3f);
-		Singleton<AdManager>.Instance.BannerHide ("上段バナー");
-		Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		if(Singleton<AdManager>.Instance != null){
+			Singleton<AdManager>.Instance.BannerHide ("上段バナー");
+			Singleton<AdManager>.Instance.RectangleShow(string.Empty);
+		}
 		ui.RectangleDisp ();
 	}
 

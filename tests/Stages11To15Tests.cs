@@ -5,7 +5,7 @@ using Xunit;
 public class Stages11To15Tests
 {
 	// Plays a stage: the door refuses first, the solution (from the door's wall, back to it) opens it, the clear saves
-	// the stage and the rectangle taunts.
+	// the stage and the rectangle taunts, with no ad manager too.
 	private static Play Clear(int n, string toDoor, string solution, string hidden = "HiddenItem_2")
 	{
 		var play = new Play();
@@ -16,7 +16,9 @@ public class Stages11To15Tests
 		string refused = play.Script("wait 3;" + toDoor + ";Door;wait 1;text");
 		Assert.Contains("[animation] Door DoorNo", refused);
 		Assert.Contains("開きそうにない", refused);
-		string end = play.Script(solution + "Door;wait 1;Clear;wait 1");
+		string end = play.Script(solution + "Door;wait 1");
+		Object.Destroy(Singleton<AdManager>.Instance.gameObject);
+		end += play.Script("Clear;wait 1");
 		Assert.Contains("[animation] Door DoorSlide", end);
 		Assert.Contains("clearstage=" + n, end);
 		Assert.Equal(n, PlayerPrefs.GetInt("ClearStageNo", 0));

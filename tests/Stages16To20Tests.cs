@@ -13,9 +13,11 @@ public class Stages16To20Tests
 	const string Open19 = "Shelf;Item0;text;Shelf;Item1;text;slot0;slot0;Book;text;slot1;slot1";
 	const string Shakes = "tilt -1 0 0;tilt 1 0 0;tilt -1 0 0;tilt 1 0 0;tilt -1 0 0;tilt 1 0 0;tilt -1 0 0;tilt 1 0 0";
 
-	// The door (on the wall in front) opens; the clear saves ClearStageNo and ClearStage_N, and the rectangle taunts.
+	// The door (on the wall in front) opens; the clear saves ClearStageNo and ClearStage_N, and the rectangle taunts,
+	// with no ad manager too.
 	static void Clears(Play play, int n)
 	{
+		Object.Destroy(Singleton<AdManager>.Instance.gameObject);
 		Assert.Contains("[animation] Door DoorSlide", play.Script("Door;wait 1;Clear;wait 1"));
 		Assert.Equal(n, PlayerPrefs.GetInt("ClearStageNo"));
 		Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + n));

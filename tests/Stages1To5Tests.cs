@@ -20,8 +20,10 @@ public class Stages1To5Tests
 		return play;
 	}
 
+	// The clear needs no ad manager: without one the rectangle shows all the same.
 	private static void Clears(Play play, int stage)
 	{
+		Object.Destroy(Singleton<AdManager>.Instance.gameObject);
 		string output = play.Script("close;Door;wait 1;Clear;wait 1");
 		Assert.Contains("[animation] Door DoorSlide", output);
 		Assert.True(play.Host.Find("Rectangle").activeSelf);

@@ -17,12 +17,13 @@ public class Stages21To25Tests
 	// From BG1 (the tank and the window).
 	private const string St25Light = "Tank;TankCover;Item0;text;slot0;slot0;Ziplock;Light;LightBtn;wait 0.5;text;Window;slot0;Shine;wait 3;text";
 
-	// A fresh host whose save holds hidden item k, at the stage with input on.
+	// A fresh host whose save holds hidden item k, at the stage with input on; the clear needs no ad manager.
 	private static Play Start(string stage, params int[] hidden)
 	{
 		var play = new Play();
 		foreach (int k in hidden) { PlayerPrefs.SetString("HiddenItem_" + k, "get"); }
 		play.Host.Load(stage);
+		Object.Destroy(Singleton<AdManager>.Instance.gameObject);
 		play.Script("wait 3");
 		for (int i = 0; i < 5; i++) { Assert.Equal(hidden.Contains(i), play.Host.Find("Hidden" + i).activeSelf); }
 		return play;

@@ -14,11 +14,14 @@ public class Stages6To10Tests
 		Assert.Equal(0, PlayerPrefs.GetInt("ClearStageNo", 0));
 	}
 
-	// From the door's wall: the door slides open, the clear saves the stage, and the hidden item k shows again on the next start.
+	// From the door's wall: the door slides open, the clear saves the stage and shows the rectangle (with no ad manager
+	// too), and the hidden item k shows again on the next start.
 	private static void Cleared(Play p, int n, int k)
 	{
+		Object.Destroy(Singleton<AdManager>.Instance.gameObject);
 		string o = p.Script("Door;wait 1;Clear;wait 1");
 		Assert.Contains("[animation] Door DoorSlide", o);
+		Assert.True(p.Host.Find("Rectangle").activeSelf);
 		Assert.Equal(n, PlayerPrefs.GetInt("ClearStageNo", 0));
 		Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + n, ""));
 		Assert.Equal("get", PlayerPrefs.GetString("HiddenItem_" + k, "none"));
