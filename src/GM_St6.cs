@@ -150,7 +150,7 @@ public class GM_St6 : MonoBehaviour
 		
 		// The light flicker loop starts at once and keeps restarting itself until LightAnimeFlg is
 		// cleared.
-		StartCoroutine(LighAnimation());
+		StartCoroutine("LighAnimation");
 	}
 	
 	void PopUpDisp0()
@@ -807,10 +807,10 @@ public class GM_St6 : MonoBehaviour
 			// The cover is consumed, so the lights can be removed only once.
 			toolT.ItemDelete("item_box_pillow_cover");
 			
-			// Clearing the flag is what ends the flicker: LighAnimation returns at its next flag
-			// check and does not restart.
+			// The flicker ends: the running cycle is stopped by name, and the cleared flag keeps it
+			// from restarting.
 			LightAnimeFlg = false;
-			StopCoroutine(LighAnimation());
+			StopCoroutine("LighAnimation");
 			Hint[0].SetActive(false);
 			// Hint[0] appears only while the lights are dark during the flicker. With the lights
 			// removed, Hint[1] is shown permanently instead.
@@ -899,7 +899,7 @@ public class GM_St6 : MonoBehaviour
 		yield return new WaitForSeconds(4.0f);
 		// The next cycle is a fresh coroutine. It returns at once if the flag was cleared during
 		// the final wait.
-		StartCoroutine(LighAnimation());
+		StartCoroutine("LighAnimation");
 	}
 	
 	

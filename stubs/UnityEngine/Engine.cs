@@ -271,9 +271,9 @@ namespace UnityEngine
 			if (y is IEnumerator nested) { co.wait = StartCoroutine(co.owner, nested); }
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
 		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == owner && c.routine == routine)) { co.done = true; }
+			foreach (Coroutine co in coroutines.Where(c => c.owner == owner && which(c))) { co.done = true; }
 		}
 	}
 
@@ -281,6 +281,7 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly IEnumerator routine;
+		internal string name;
 		internal bool done;
 		internal object wait;
 		internal float resumeAt, startFrame;

@@ -153,9 +153,12 @@ namespace UnityEngine
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-			return StartCoroutine((IEnumerator)m.Invoke(this, args));
+			Coroutine co = StartCoroutine((IEnumerator)m.Invoke(this, args));
+			if (co != null) { co.name = methodName; }
+			return co;
 		}
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.name == methodName); }
 	}
 
 	public class Transform : Component, IEnumerable
