@@ -56,7 +56,7 @@ public class ActPackage : MonoBehaviour {
 		}
 
 		//　をかける確立
-		if(Random.Range(1,10) < rate){
+		if(Random.Range(0,10) < rate){
 			Debug.Log("ActAd: Display OK");
 			return true;
 		}

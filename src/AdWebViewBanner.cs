@@ -74,8 +74,8 @@ public class AdWebViewBanner : MonoBehaviour {
 		// 位置を調整
 		top = Screen.height - (int)adcamera.WorldToScreenPoint (Vector3.up * bounds.max.y).y;
 		left = Screen.width - (int)(adcamera.WorldToScreenPoint (Vector3.right * bounds.max.x).x * 0.5f * webdpiratio);
-		right = Screen.width - left + (int)bounds.size.x;
-		bottom = Screen.height - top + (int)bounds.size.y;
+		right = Screen.width - left - (int)(adcamera.WorldToScreenPoint (bounds.max).x - adcamera.WorldToScreenPoint (bounds.min).x);
+		bottom = Screen.height - top - (int)(adcamera.WorldToScreenPoint (bounds.max).y - adcamera.WorldToScreenPoint (bounds.min).y);
 		webviewobject.SetMargins (left, top, right, bottom);
 
 		if(param.automaticDisplay){

@@ -33,7 +33,7 @@ public class ButtonTweenScale : BaseObject {
 
 	/// <summary>
 	/// Scales up to pressed over half the interval and back over the other half, e.g. 0.1 s gives
-	/// 0.05 s each; only x and y are tweened, and the cast back to Vector3 sets z to 0.
+	/// 0.05 s each; only x and y are tweened, and z keeps its value.
 	/// </summary>
 	private System.Collections.IEnumerator ITween(){
 		float starttime = Time.timeSinceLevelLoad;
@@ -42,7 +42,7 @@ public class ButtonTweenScale : BaseObject {
 		while(diff <= half){
 			diff = Time.timeSinceLevelLoad - starttime;
 			Vector2 scale = Vector2.Lerp(initscale,pressed,diff/half);
-			LocalScale = (Vector3)scale;
+			LocalScale = new Vector3(scale.x, scale.y, LocalScale.z);
 			yield return null;
 		}
 		
@@ -51,7 +51,7 @@ public class ButtonTweenScale : BaseObject {
 		while(diff <= half){
 			diff = Time.timeSinceLevelLoad - starttime;
 			Vector2 scale = Vector2.Lerp(pressed,initscale,diff/half);
-			LocalScale = (Vector3)scale;
+			LocalScale = new Vector3(scale.x, scale.y, LocalScale.z);
 			yield return null;
 		}
 		tweenstart = false;

@@ -6,8 +6,8 @@ public class DestroyMyself : MonoBehaviour {
 	
 	void Start ()
     {
-        // Destroys only this component after 0.2 s, not its GameObject.
-        Destroy(this, 0.2f);
+        // Destroys its GameObject after 0.2 s.
+        Destroy(gameObject, 0.2f);
 	}
 	
 	// Update is called once per frame

@@ -171,9 +171,9 @@ public class LoadXml : MonoBehaviour {
         Debug.LogError("LoadXML Error");
         PlayerPrefs.SetInt("actadRate", 0);
         PlayerPrefs.SetString("adEnable", "adon");
-        PlayerPrefs.SetString("BannerMode", "nend");
-        PlayerPrefs.SetString("WallMode", "adcrops");
-        PlayerPrefs.SetString("BigBannerMode", "nend");
+        PlayerPrefs.SetString("bannermode", "nend");
+        PlayerPrefs.SetString("wallmode", "adcrops");
+        PlayerPrefs.SetString("bigbannermode", "nend");
         PlayerPrefs.SetString("actadPackage", "com.app.supp.aaaaaaa");
         PlayerPrefs.SetString("IconadMode", "nend");
         PlayerPrefs.SetInt("interinterval", 5);

@@ -149,7 +149,11 @@ public class Result : MonoBehaviour
 
     public void SceneChange( string scene_name )
     {
-        StartCoroutine( FeadIn( scene_name ));
+        if( ScreenFlg == false )
+        {
+            ScreenFlg = true;
+            StartCoroutine( FeadIn( scene_name ));
+        }
     }
 
     public void ReviewPush()
@@ -191,6 +195,7 @@ public class Result : MonoBehaviour
 
 		// URL を作る
         string url = string.Format( format, WWW.EscapeURL( www.text ));
+		www.Dispose();
 
 		// URL をブラウザで開く (Twitter アプリが起動します)
         Application.OpenURL( url );

@@ -88,15 +88,20 @@ public class Title : MonoBehaviour {
 	public void GoStage()
 	{
 		AudioController.Play("ボタン");
-		// GoStage and GoStageSelect have no repeat guard, so each tap starts another fade and
-		// load.
-		StartCoroutine(FeadIn("st1"));
+		// Only the first tap of GoStage or GoStageSelect starts the fade and load.
+		if(ScreenFlg == false){
+			ScreenFlg = true;
+			StartCoroutine(FeadIn("st1"));
+		}
 	}
 	
 	public void GoStageSelect()
 	{
 		AudioController.Play("ボタン");
-		StartCoroutine(FeadIn("StageSelect"));
+		if(ScreenFlg == false){
+			ScreenFlg = true;
+			StartCoroutine(FeadIn("StageSelect"));
+		}
 	}
 
 	[SerializeField] private UISprite FeadOutBG;

@@ -27,6 +27,8 @@ public class ScreensTests
 			play.Host.Load("st1");
 			Assert.Equal(new[] { 0, 0, 0, 1086 }, Margins(play, "上段バナー"));
 			Assert.Equal(new[] { 0, 1086, 0, 0 }, Margins(play, "下段バナー"));
+			int[] rectangle = Margins(play, "レクタングル");
+			Assert.Equal(new[] { 300, 250 }, new[] { 640 - rectangle[0] - rectangle[2], 1136 - rectangle[1] - rectangle[3] });
 			Assert.True(play.Host.Get<WebViewObject>("下段バナー").Visible);
 			play.Run("wait 3", "press Tuto Close", "tap Chair");
 			Assert.False(play.Host.Get<WebViewObject>("下段バナー").Visible);

@@ -7,7 +7,7 @@ public class TitleTests
 {
 	private const string Refused = "http://127.0.0.1:1";
 
-	// The title with the act-ad popup shown (seed 1 rolls 3 < rate 5) or not (seed 2 rolls 7).
+	// The title with the act-ad popup shown (seed 1 rolls 2 < rate 5) or not (seed 2 rolls 7).
 	private static Play Title(bool popup)
 	{
 		UnityEngine.Random.InitState(popup ? 1 : 2);
@@ -31,7 +31,7 @@ public class TitleTests
 			Assert.False(play.Host.Find("frame").activeSelf);
 			play.Run("wait 1");
 			Assert.Equal(1f, play.Host.Get<UI2DSprite>("Thunder0").color.a);
-			Assert.Null(play.Host.Find("Man").GetComponent<DestroyMyself>());
+			Assert.Null(play.Host.Find("DestroyMyself"));
 			play.Run("wait 5.6");
 			Assert.Equal(1f, play.Host.Get<UI2DSprite>("Thunder1").color.a);
 			play.Run("wait 10");
@@ -78,6 +78,9 @@ public class TitleTests
 			play.Host.Load("Title");
 			Assert.Contains("[error] LoadXML Error", play.All);
 			Assert.Equal(0, PlayerPrefs.GetInt("actadRate", -1));
+			Assert.Equal("nend", PlayerPrefs.GetString("bannermode"));
+			Assert.Equal("adcrops", PlayerPrefs.GetString("wallmode"));
+			Assert.Equal("nend", PlayerPrefs.GetString("bigbannermode"));
 			Singleton<AdManager>.Instance.InterstitialShow();
 			Assert.Contains("[interstitial] imobile", play.All);
 			// The failed start began an interval too: no retry on the next start.
@@ -116,7 +119,7 @@ public class TitleTests
 			};
 			Assert.True(enable("adon", 10));
 			Assert.False(enable("adoff", 10));
-			Assert.False(enable("adon", 1));
+			Assert.False(enable("adon", 0));
 			InstallCheckPlugin.Installed.Add("com.example.otherapp");
 			try { Assert.False(enable("adon", 10)); }
 			finally { InstallCheckPlugin.Installed.Clear(); }
