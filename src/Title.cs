@@ -88,20 +88,13 @@ public class Title : MonoBehaviour {
 	public void GoStage()
 	{
 		AudioController.Play("ボタン");
-		// Only the first tap of GoStage or GoStageSelect starts the fade and load.
-		if(ScreenFlg == false){
-			ScreenFlg = true;
-			StartCoroutine(FeadIn("st1"));
-		}
+		StartCoroutine(FeadIn("st1"));
 	}
 	
 	public void GoStageSelect()
 	{
 		AudioController.Play("ボタン");
-		if(ScreenFlg == false){
-			ScreenFlg = true;
-			StartCoroutine(FeadIn("StageSelect"));
-		}
+		StartCoroutine(FeadIn("StageSelect"));
 	}
 
 	[SerializeField] private UISprite FeadOutBG;
@@ -112,6 +105,9 @@ public class Title : MonoBehaviour {
 	IEnumerator FeadIn(string SeceneName)
 	{
 
+		// Only the first tap of GoStage or GoStageSelect fades and loads.
+		if(ScreenFlg){ yield break; }
+		ScreenFlg = true;
 		FeadOutBG.SetActive(true);
 
 		float starttime = Time.timeSinceLevelLoad;
