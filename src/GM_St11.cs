@@ -106,69 +106,69 @@ public class GM_St11 : MonoBehaviour {
 
 		//////////////////////////////
 		// 仕掛けの登録
-		stage_group.GetGimmicEvent("Chair").DownEvent = new System.Action( ChairUp );
-		stage_group.GetGimmicEvent("Table").DownEvent = new System.Action( TableUp );
-		stage_group.GetGimmicEvent("Trush").DownEvent = new System.Action( TrushUp );
-		stage_group.GetGimmicEvent("Sink").DownEvent = new System.Action( SinkUp );
-		stage_group.GetGimmicEvent("Toilet").DownEvent = new System.Action( ToiletUp );
-		stage_group.GetGimmicEvent("Tank").DownEvent = new System.Action( TankUp );
-		stage_group.GetGimmicEvent("Pipe").DownEvent = new System.Action( PipeUp );
-		stage_group.GetGimmicEvent("Window").DownEvent = new System.Action( WindowUp );
-		stage_group.GetGimmicEvent("Bed_B").DownEvent = new System.Action( Bed_B_Up );
-		stage_group.GetGimmicEvent("Bed_T").DownEvent = new System.Action( Bed_T_Up );
-		stage_group.GetGimmicEvent("Pillow").DownEvent = new System.Action( PillowAction );
-		stage_group.GetGimmicEvent("Hole").DownEvent = new System.Action( HoleUp );
-		stage_group.GetGimmicEvent("Poster").DownEvent = new System.Action( PosterUp );
-		stage_group.GetGimmicEvent("Tenkey").DownEvent = new System.Action( TenkeyUp );
-		stage_group.GetGimmicEvent("Door").DownEvent = new System.Action( DoorTap );
-		stage_group.GetGimmicEvent("Clear").DownEvent = new System.Action( ClearTap );
-		stage_group.GetGimmicEvent("Hint").DownEvent = new System.Action( HintTap );
+		stage_group.GetGimmicEvent("Chair").DownEvent = ChairUp;
+		stage_group.GetGimmicEvent("Table").DownEvent = TableUp;
+		stage_group.GetGimmicEvent("Trush").DownEvent = TrushUp;
+		stage_group.GetGimmicEvent("Sink").DownEvent = SinkUp;
+		stage_group.GetGimmicEvent("Toilet").DownEvent = ToiletUp;
+		stage_group.GetGimmicEvent("Tank").DownEvent = TankUp;
+		stage_group.GetGimmicEvent("Pipe").DownEvent = PipeUp;
+		stage_group.GetGimmicEvent("Window").DownEvent = WindowUp;
+		stage_group.GetGimmicEvent("Bed_B").DownEvent = Bed_B_Up;
+		stage_group.GetGimmicEvent("Bed_T").DownEvent = Bed_T_Up;
+		stage_group.GetGimmicEvent("Pillow").DownEvent = PillowAction;
+		stage_group.GetGimmicEvent("Hole").DownEvent = HoleUp;
+		stage_group.GetGimmicEvent("Poster").DownEvent = PosterUp;
+		stage_group.GetGimmicEvent("Tenkey").DownEvent = TenkeyUp;
+		stage_group.GetGimmicEvent("Door").DownEvent = DoorTap;
+		stage_group.GetGimmicEvent("Clear").DownEvent = ClearTap;
+		stage_group.GetGimmicEvent("Hint").DownEvent = HintTap;
 
-		gimmic_group.GetGimmicEvent("Chair2").DownEvent = new System.Action( Chair2Up );
-		gimmic_group.GetGimmicEvent("TableCenter").DownEvent = new System.Action( TableCenterUp );
-		gimmic_group.GetGimmicEvent("TableLeft").DownEvent = new System.Action( TableLeftUp );
-		gimmic_group.GetGimmicEvent("TableRight").DownEvent = new System.Action( TableRightUp );
-		gimmic_group.GetGimmicEvent("TableTop").DownEvent = new System.Action( TableTopUp );
+		gimmic_group.GetGimmicEvent("Chair2").DownEvent = Chair2Up;
+		gimmic_group.GetGimmicEvent("TableCenter").DownEvent = TableCenterUp;
+		gimmic_group.GetGimmicEvent("TableLeft").DownEvent = TableLeftUp;
+		gimmic_group.GetGimmicEvent("TableRight").DownEvent = TableRightUp;
+		gimmic_group.GetGimmicEvent("TableTop").DownEvent = TableTopUp;
 
 		//流し台
-		gimmic_group.GetGimmicEvent("Tap").DownEvent  = new System.Action( TapAction );
-		gimmic_group.GetGimmicEvent("Cap0").DownEvent = new System.Action( ShinkCapOff );
-		gimmic_group.GetGimmicEvent("Cap1").DownEvent = new System.Action( ShinkCapOn );
+		gimmic_group.GetGimmicEvent("Tap").DownEvent  = TapAction;
+		gimmic_group.GetGimmicEvent("Cap0").DownEvent = ShinkCapOff;
+		gimmic_group.GetGimmicEvent("Cap1").DownEvent = ShinkCapOn;
 
 		//トイレ
-		gimmic_group.GetGimmicEvent("Code").DownEvent   = new System.Action( CodeAction );
-		gimmic_group.GetGimmicEvent("Cover0").DownEvent = new System.Action( CoverOff );
-		gimmic_group.GetGimmicEvent("Cover1").DownEvent = new System.Action( CoverOn );
+		gimmic_group.GetGimmicEvent("Code").DownEvent   = CodeAction;
+		gimmic_group.GetGimmicEvent("Cover0").DownEvent = CoverOff;
+		gimmic_group.GetGimmicEvent("Cover1").DownEvent = CoverOn;
 
 		//タンクカバー
-		gimmic_group.GetGimmicEvent("TankCover").DownEvent = new System.Action( TankCoverAction );
+		gimmic_group.GetGimmicEvent("TankCover").DownEvent = TankCoverAction;
 
 		//ベッドシーツ
-		gimmic_group.GetGimmicEvent("Sheet0").DownEvent   = new System.Action( BedSheetsOn );
-		gimmic_group.GetGimmicEvent("Sheet1").DownEvent = new System.Action( BedSheetsOff );
+		gimmic_group.GetGimmicEvent("Sheet0").DownEvent   = BedSheetsOn;
+		gimmic_group.GetGimmicEvent("Sheet1").DownEvent = BedSheetsOff;
 
 		//穴
-		gimmic_group.GetGimmicEvent("HoleCover").DownEvent = new System.Action( HoleCoverTap );
-		gimmic_group.GetGimmicEvent("Hole2").DownEvent     = new System.Action( Hole2Tap );
+		gimmic_group.GetGimmicEvent("HoleCover").DownEvent = HoleCoverTap;
+		gimmic_group.GetGimmicEvent("Hole2").DownEvent     = Hole2Tap;
 
 		//スタンド
-		gimmic_group.GetGimmicEvent("BlueStand").DownEvent = new System.Action( BlueStandTap );
-		gimmic_group.GetGimmicEvent("RedStand").DownEvent  = new System.Action( RedStandTap );
+		gimmic_group.GetGimmicEvent("BlueStand").DownEvent = BlueStandTap;
+		gimmic_group.GetGimmicEvent("RedStand").DownEvent  = RedStandTap;
 
-		stage_group.GetGimmicEvent("Item0").DownEvent = new System.Action( ItemGet0 );
-		stage_group.GetGimmicEvent("Item1").DownEvent = new System.Action( ItemGet1 );
+		stage_group.GetGimmicEvent("Item0").DownEvent = ItemGet0;
+		stage_group.GetGimmicEvent("Item1").DownEvent = ItemGet1;
 
 		//テンキー
-		gimmic_group.GetGimmicEvent("Dial0").DownEvent = new System.Action( TenkeyPush0 );
-		gimmic_group.GetGimmicEvent("Dial1").DownEvent = new System.Action( TenkeyPush1 );
-		gimmic_group.GetGimmicEvent("Dial2").DownEvent = new System.Action( TenkeyPush2 );
-		gimmic_group.GetGimmicEvent("Dial3").DownEvent = new System.Action( TenkeyPush3 );
+		gimmic_group.GetGimmicEvent("Dial0").DownEvent = TenkeyPush0;
+		gimmic_group.GetGimmicEvent("Dial1").DownEvent = TenkeyPush1;
+		gimmic_group.GetGimmicEvent("Dial2").DownEvent = TenkeyPush2;
+		gimmic_group.GetGimmicEvent("Dial3").DownEvent = TenkeyPush3;
 
 		// ポップアップ
-		gimmic_group.GetGimmicEvent("Green").DownEvent = new System.Action( PopUpDisp0 );
-		gimmic_group.GetGimmicEvent("Prison").DownEvent = new System.Action( PopUpDisp1 );
-		gimmic_group.GetGimmicEvent("Brain").DownEvent = new System.Action( PopUpDisp2 );
-		gimmic_group.GetGimmicEvent("Maze").DownEvent = new System.Action( PopUpDisp3 );
+		gimmic_group.GetGimmicEvent("Green").DownEvent = PopUpDisp0;
+		gimmic_group.GetGimmicEvent("Prison").DownEvent = PopUpDisp1;
+		gimmic_group.GetGimmicEvent("Brain").DownEvent = PopUpDisp2;
+		gimmic_group.GetGimmicEvent("Maze").DownEvent = PopUpDisp3;
 
 		//////////////////////////////
 		// 初期化
