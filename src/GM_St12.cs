@@ -360,7 +360,7 @@ public class GM_St12 : MonoBehaviour
 			{
 				// Entries in Dial may have no 2D collider, so each one is checked before it is
 				// disabled.
-				if ((bool)Dial[j].collider2D)
+				if (Dial[j].collider2D)
 				{
 					Dial[j].collider2D.enabled = false;
 				}
@@ -493,7 +493,7 @@ public class GM_St12 : MonoBehaviour
 	{
 		if (waterEarn[0] && waterEarn[1])
 		{
-			if (!(sink_cap_sprite.color.a == 0f))
+			if (sink_cap_sprite.color.a != 0f)
 			{
 				yield break;
 			}
@@ -507,7 +507,7 @@ public class GM_St12 : MonoBehaviour
 			// The loop ends only after diff exceeds interval. Lerp clamps the ratio to 1, so the
 			// last frame sets the alpha exactly at its end value. The == 0 and == 1 checks rely on
 			// this.
-			while (!(diff > interval))
+			while (diff <= interval)
 			{
 				diff = Time.timeSinceLevelLoad - starttime;
 				float alpha = Mathf.Lerp(0f, 1f, diff / interval);
@@ -524,7 +524,7 @@ public class GM_St12 : MonoBehaviour
 			{
 				yield break;
 			}
-			if (!(sink_cap_sprite.color.a == 1f))
+			if (sink_cap_sprite.color.a != 1f)
 			{
 				yield break;
 			}
@@ -535,7 +535,7 @@ public class GM_St12 : MonoBehaviour
 			float starttime2 = Time.timeSinceLevelLoad;
 			float diff2 = Time.timeSinceLevelLoad - starttime2;
 			float interval2 = 1f;
-			while (!(diff2 > interval2))
+			while (diff2 <= interval2)
 			{
 				diff2 = Time.timeSinceLevelLoad - starttime2;
 				float alpha2 = Mathf.Lerp(1f, 0f, diff2 / interval2);
@@ -562,7 +562,7 @@ public class GM_St12 : MonoBehaviour
 		float starttime = Time.timeSinceLevelLoad;
 		float diff = Time.timeSinceLevelLoad - starttime;
 		float interval = 0.05f;
-		while (!(diff > interval))
+		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
 			float value = Mathf.Lerp(1f, 1.02f, diff / interval);
@@ -571,7 +571,7 @@ public class GM_St12 : MonoBehaviour
 		}
 		starttime = Time.timeSinceLevelLoad;
 		diff = Time.timeSinceLevelLoad - starttime;
-		while (!(diff > interval))
+		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
 			float value2 = Mathf.Lerp(1.02f, 1f, diff / interval);
@@ -593,7 +593,7 @@ public class GM_St12 : MonoBehaviour
 		float starttime = Time.timeSinceLevelLoad;
 		float diff = Time.timeSinceLevelLoad - starttime;
 		float interval = 0.5f;
-		while (!(diff > interval))
+		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
 			float alpha2 = Mathf.Lerp(0f, 1f, diff / interval);
@@ -604,7 +604,7 @@ public class GM_St12 : MonoBehaviour
 		interval = 1.5f;
 		starttime = Time.timeSinceLevelLoad;
 		diff = Time.timeSinceLevelLoad - starttime;
-		while (!(diff > interval))
+		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
 			float alpha3 = Mathf.Lerp(1f, 0f, diff / interval);
@@ -618,7 +618,7 @@ public class GM_St12 : MonoBehaviour
 		starttime = Time.timeSinceLevelLoad;
 		diff = Time.timeSinceLevelLoad - starttime;
 		float target = 1.4257f;
-		while (!(diff > interval))
+		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
 			float alpha = Mathf.Lerp(0f, 1f, diff / interval);
@@ -773,7 +773,7 @@ public class GM_St12 : MonoBehaviour
 		float diff = Time.timeSinceLevelLoad - starttime;
 		float interval = 0.5f;
 		AudioController.Play("鉛筆書く");
-		while (!(diff > interval))
+		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
 			float alpha = Mathf.Lerp(0f, 1f, diff / interval);

@@ -241,7 +241,7 @@ public class GM_St17 : MonoBehaviour
 
 	// 扉をタップ
 	void DoorTap() {
-		((Component)Door).gameObject.collider2D.enabled = false;
+		Door.gameObject.collider2D.enabled = false;
 		if( ClearFlg ) {
 			Door.Play("DoorSlide");
 			AudioController.Play("ドアクリア");
@@ -257,7 +257,7 @@ public class GM_St17 : MonoBehaviour
 	}
 	void DoorCloseEnd() {
 		Door.Stop();
-		((Component)Door).gameObject.collider2D.enabled = true;
+		Door.gameObject.collider2D.enabled = true;
 	}
 
 	// 板をタップ
