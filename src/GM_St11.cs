@@ -178,7 +178,7 @@ public class GM_St11 : MonoBehaviour {
 		// Start positions are captured before any tap so the pillow and cover toggles have a
 		// resting position to compare against.
 		tank_coverpos = tank_cover.transform.localPosition;
-		MyExtention.SetActive( bed_sheets[1], false );
+		bed_sheets[1].SetActive(false);
 		bed_pillowpos = bed_pillow.transform.localPosition;
 		hole.SetActive( false );
 
@@ -358,14 +358,14 @@ public class GM_St11 : MonoBehaviour {
 
 	void BedSheetsOn() {
 		AudioController.Play( "シーツめくる" );
-		MyExtention.SetActive( bed_sheets[0], false );
-		MyExtention.SetActive( bed_sheets[1], true );
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 	}
 
 	void BedSheetsOff() {
 		AudioController.Play( "シーツめくる" );
-		MyExtention.SetActive( bed_sheets[0], true );
-		MyExtention.SetActive( bed_sheets[1], false );
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 	}
 
 	/// <summary>

@@ -185,7 +185,7 @@ public class GM_St12 : MonoBehaviour
         // The cover's starting position is stored here. TankCoverAction treats "at this position"
         // as closed and anything else as open.
         tank_coverpos = tank_cover.transform.localPosition;
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[1].SetActive(false);
 		bed_pillowpos = bed_pillow.transform.localPosition;
 		hole.SetActive(false);
 		Book[1].SetActive(false);
@@ -413,15 +413,15 @@ public class GM_St12 : MonoBehaviour
 	private void BedSheetsOn()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0], false);
-		MyExtention.SetActive(bed_sheets[1], true);
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 	}
 
 	private void BedSheetsOff()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0], true);
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 	}
 
 	private void TankCoverAction()

@@ -163,7 +163,7 @@ public class GM_St16 : MonoBehaviour
 		// These saved positions are the closed or rest states. The toggle handlers compare against
 		// them to decide which way to move.
 		tank_coverpos = tank_cover.transform.localPosition;
-		MyExtention.SetActive(bed_sheets[1],false);
+		bed_sheets[1].SetActive(false);
 		bed_pillowpos = bed_pillow.transform.localPosition;
 		hole.SetActive(false);
 		Item[2].SetActive(false);
@@ -424,14 +424,14 @@ public class GM_St16 : MonoBehaviour
 	void BedSheetsOn()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0],false);
-		MyExtention.SetActive(bed_sheets[1],true);
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 	}
 	void BedSheetsOff()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0],true);
-		MyExtention.SetActive(bed_sheets[1],false);
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 	}
 	
 	//トイレのタンク

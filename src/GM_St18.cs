@@ -151,7 +151,7 @@ public class GM_St18 : MonoBehaviour {
 		// them.
 		tank_coverpos = tank_cover.transform.localPosition;
 
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[1].SetActive(false);
 		bed_pillowpos = bed_pillow.transform.localPosition;
 
 		hole.SetActive(false);
@@ -491,14 +491,14 @@ public class GM_St18 : MonoBehaviour {
 	private void BedSheetsOn()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0], false);
-		MyExtention.SetActive(bed_sheets[1], true);
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 	}
 	private void BedSheetsOff()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0], true);
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 	}
 
 	/// <summary>

@@ -103,7 +103,7 @@ public class GM_St2 : MonoBehaviour
         // compare against them.
         tank_coverpos = tank_cover.transform.localPosition;
 
-        MyExtention.SetActive(bed_sheets[1],false);
+        bed_sheets[1].SetActive(false);
 
         bed_pillowpos = bed_pillow.transform.localPosition;
 
@@ -282,7 +282,7 @@ public class GM_St2 : MonoBehaviour
             toolT.ItemDelete("item_box_sponge");
             Dirt[0].collider2D.enabled = false;
             StartCoroutine(DirtAnimaton());
-            MyExtention.SetActive(Dirt[1], true);
+            Dirt[1].SetActive(true);
             // After wiping, SpongeFlg makes the bed sheet toggles show Dirt[1] in place of
             // Dirt[0].
             SpongeFlg = true;
@@ -305,7 +305,7 @@ public class GM_St2 : MonoBehaviour
             Dirt[0].color = new Color(1.0f, 1.0f, 1.0f, alpha);
             yield return null;
         }
-        MyExtention.SetActive(Dirt[0], false);
+        Dirt[0].SetActive(false);
         ui.TextDisp(16);
     }
 
@@ -342,29 +342,29 @@ public class GM_St2 : MonoBehaviour
     private void BedSheetsOn() 
     {
         AudioController.Play("シーツめくる");
-        MyExtention.SetActive(bed_sheets[0], false);
-        MyExtention.SetActive(bed_sheets[1], true);
+        bed_sheets[0].SetActive(false);
+        bed_sheets[1].SetActive(true);
         if (!SpongeFlg)
         {
-            MyExtention.SetActive(Dirt[0], true);
+            Dirt[0].SetActive(true);
         }
         else
         {
-            MyExtention.SetActive(Dirt[1], true);
+            Dirt[1].SetActive(true);
         }
     }
     private void BedSheetsOff() 
     {
         AudioController.Play("シーツめくる");
-        MyExtention.SetActive(bed_sheets[0], true);
-        MyExtention.SetActive(bed_sheets[1], false);
+        bed_sheets[0].SetActive(true);
+        bed_sheets[1].SetActive(false);
         if (!SpongeFlg)
         {
-            MyExtention.SetActive(Dirt[0], false);
+            Dirt[0].SetActive(false);
         }
         else
         {
-            MyExtention.SetActive(Dirt[1], false);
+            Dirt[1].SetActive(false);
         }
     }
     private void TankCoverAction()

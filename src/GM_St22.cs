@@ -161,7 +161,7 @@ public class GM_St22 : MonoBehaviour
         // would break that toggle.
         tank_coverpos = tank_cover.transform.localPosition;
 
-        MyExtention.SetActive(bed_sheets[1], false);
+        bed_sheets[1].SetActive(false);
         bed_pillowpos = bed_pillow.transform.localPosition;
 
         hole.SetActive(false);
@@ -393,16 +393,16 @@ public class GM_St22 : MonoBehaviour
     private void BedSheetsOn()
     {
         AudioController.Play("シーツめくる");
-        MyExtention.SetActive(bed_sheets[0], false);
-        MyExtention.SetActive(bed_sheets[1], true);
+        bed_sheets[0].SetActive(false);
+        bed_sheets[1].SetActive(true);
     }
 
     // シーツを戻す
     private void BedSheetsOff()
     {
         AudioController.Play("シーツめくる");
-        MyExtention.SetActive(bed_sheets[0], true);
-        MyExtention.SetActive(bed_sheets[1], false);
+        bed_sheets[0].SetActive(true);
+        bed_sheets[1].SetActive(false);
     }
 
     private void TankCoverAction()

@@ -182,7 +182,7 @@ public class GM_St24 : MonoBehaviour
 		sink_water.SetActive(false);
 		toilet_cover[0].SetActive(false);
 		tank_coverpos = tank_cover.transform.localPosition;
-		MyExtention.SetActive(bed_sheets[1],false);
+		bed_sheets[1].SetActive(false);
 		bed_pillowpos = bed_pillow.transform.localPosition;
 		hole.SetActive(false);
 		DialObj[0].SetActive(false);
@@ -543,8 +543,8 @@ public class GM_St24 : MonoBehaviour
 	/// </summary>
 	private void BedSheetsOn(){
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0],false);
-		MyExtention.SetActive(bed_sheets[1],true);
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 		Rip.renderer.enabled = false;
 		Rip.collider2D.enabled = false;
 		if(Rip.GetCurrentSpriteDef().name == "up_left_rip_02"){
@@ -555,8 +555,8 @@ public class GM_St24 : MonoBehaviour
 	
 	private void BedSheetsOff(){
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0],true);
-		MyExtention.SetActive(bed_sheets[1],false);
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 		Rip.renderer.enabled = true;
 		Rip.collider2D.enabled = true;
 		if(Rip.GetCurrentSpriteDef().name == "up_left_rip_02"){

@@ -181,7 +181,7 @@ public class GM_St25 : MonoBehaviour
 		tank_coverpos = tank_cover.transform.localPosition;
 
 		//BedSheetOff
-		MyExtention.SetActive(bed_sheets[1],false);
+		bed_sheets[1].SetActive(false);
 		
 		//PillowPush
 		bed_pillowpos = bed_pillow.transform.localPosition;
@@ -346,16 +346,16 @@ public class GM_St25 : MonoBehaviour
 	{
 		AudioController.Play("シーツめくる");
 		
-		MyExtention.SetActive(bed_sheets[0],false);
-		MyExtention.SetActive(bed_sheets[1],true);
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 	}
 	
 	void BedSheetsOff()
 	{
 		AudioController.Play("シーツめくる");
 		
-		MyExtention.SetActive(bed_sheets[0],true);
-		MyExtention.SetActive(bed_sheets[1],false);
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 	}
 	
 	void TankCoverAction()
@@ -765,7 +765,7 @@ public class GM_St25 : MonoBehaviour
 		{
 			diff = Time.timeSinceLevelLoad - starttime ;
 			float alpha = Mathf.Lerp( 0.0f, 1.0f,  diff / interval) ;
-			NGUIExtention.SetColor( ClearFeadBG, alpha );
+			ClearFeadBG.SetColor( alpha );
 			yield return null ;
 		}
 		

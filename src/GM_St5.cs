@@ -119,7 +119,7 @@ public class GM_St5 : MonoBehaviour {
 		// The starting positions are captured before any tap, as the rest states that the pillow
 		// and tank cover toggles compare against.
 		tank_coverpos	= tank_cover.transform.localPosition;
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[1].SetActive(false);
 		bed_pillowpos = bed_pillow.transform.localPosition;
 		hole.SetActive(false);
 		// The dial objects stay hidden until PlatePush removes the plate.
@@ -435,14 +435,14 @@ public class GM_St5 : MonoBehaviour {
 	private void BedSheetsOn()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0], false);
-		MyExtention.SetActive(bed_sheets[1], true);
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 	}
 	private void BedSheetsOff()
 	{
 		AudioController.Play("シーツめくる");
-		MyExtention.SetActive(bed_sheets[0], true);
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 	}
 
 	// タンクのカバー

@@ -125,7 +125,7 @@ public class GM_St8 : MonoBehaviour {
 		// Saves the start positions that the tank cover and pillow toggles compare against. This
 		// must run before any tap can move them.
 		tank_coverpos = tank_cover.transform.localPosition;
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[1].SetActive(false);
 		bed_pillowpos = bed_pillow.transform.localPosition;
 		hole.SetActive(false);
 		PipeUpObj.SetActive(false);
@@ -304,16 +304,16 @@ public class GM_St8 : MonoBehaviour {
 		//効果音：シーツをめくる音
 		AudioController.Play("シーツめくる");
 		
-		MyExtention.SetActive(bed_sheets[0], false);
-		MyExtention.SetActive(bed_sheets[1], true);
+		bed_sheets[0].SetActive(false);
+		bed_sheets[1].SetActive(true);
 	}
 	
 	void BedSheetsOff(){
 		//効果音：シーツをめくる音
 		AudioController.Play("シーツめくる");
 		
-		MyExtention.SetActive(bed_sheets[0], true);
-		MyExtention.SetActive(bed_sheets[1], false);
+		bed_sheets[0].SetActive(true);
+		bed_sheets[1].SetActive(false);
 	}
 	
 	void TankCoverAction(){

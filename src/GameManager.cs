@@ -79,7 +79,7 @@ public class GameManager : MonoBehaviour
 	    this.sink_water.SetActive(false);
         this.toilet_cover[0].SetActive(false);
         this.tank_coverpos = this.tank_cover.transform.localPosition;
-        MyExtention.SetActive(this.bed_sheets[1], false);
+        this.bed_sheets[1].SetActive(false);
         this.bed_pillowpos = this.bed_pillow.transform.localPosition;
         this.hole.SetActive(false);
     }
@@ -115,8 +115,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private void BedSheetsOn()
     {
-        MyExtention.SetActive(this.bed_sheets[0], false);
-        MyExtention.SetActive(this.bed_sheets[1], true);
+        this.bed_sheets[0].SetActive(false);
+        this.bed_sheets[1].SetActive(true);
     }
 
     /// <summary>
@@ -124,8 +124,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     private void BedSheetsOff()
     {
-        MyExtention.SetActive(this.bed_sheets[0], true);
-        MyExtention.SetActive(this.bed_sheets[1], false);
+        this.bed_sheets[0].SetActive(true);
+        this.bed_sheets[1].SetActive(false);
     }
 
     /// <summary>
