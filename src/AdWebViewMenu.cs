@@ -95,7 +95,7 @@ public class AdWebViewMenu : MonoBehaviour {
 		
 		WWWForm form = new WWWForm();
 		form.AddField("hash", PlayerPrefs.GetString("hash"), Encoding.UTF8);
-		form.AddField("os", 1);
+		form.AddField("os", (int)AdSetting.OS.Android);
 		string url = "http://game-server.example/escapeprison/" + "hint_update.php";
 		using (WWW www = new WWW(url, form)) {
 			

@@ -33,7 +33,7 @@ public class SavetoSaver : MonoBehaviour {
 		
 		WWWForm form = new WWWForm();
 		form.AddField("hash", PlayerPrefs.GetString("hash"), Encoding.UTF8);
-		form.AddField("os", 1);
+		form.AddField("os", (int)AdSetting.OS.Android);
 		form.AddField("clearstage",StageNo);
 		string url = "http://game-server.example/escapeprison/" + "clear_update.php";
 		using (WWW www = new WWW(url, form)) {
