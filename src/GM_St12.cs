@@ -344,15 +344,15 @@ public class GM_St12 : MonoBehaviour
 	/// </summary>
 	private void ClearCheck()
 	{
-		int num = 0;
+		int count = 0;
 		for (int i = 0; i < ClearNum.Length; i++)
 		{
 			if (ClearNum[i] == AnswerNum[i])
 			{
-				num++;
+				count++;
 			}
 		}
-		if (num == ClearNum.Length)
+		if (count == ClearNum.Length)
 		{
 			AudioController.Play("テンキークリア");
 			Tenkey.collider2D.enabled = false;
@@ -532,14 +532,14 @@ public class GM_St12 : MonoBehaviour
 			sink_cap[0].collider2D.enabled = false;
 			sink_cap[1].collider2D.enabled = false;
 			AudioController.Play("水流す");
-			float starttime2 = Time.timeSinceLevelLoad;
-			float diff2 = Time.timeSinceLevelLoad - starttime2;
-			float interval2 = 1f;
-			while (diff2 <= interval2)
+			float starttime = Time.timeSinceLevelLoad;
+			float diff = Time.timeSinceLevelLoad - starttime;
+			float interval = 1f;
+			while (diff <= interval)
 			{
-				diff2 = Time.timeSinceLevelLoad - starttime2;
-				float alpha2 = Mathf.Lerp(1f, 0f, diff2 / interval2);
-				sink_cap_sprite.color = new Color(1f, 1f, 1f, alpha2);
+				diff = Time.timeSinceLevelLoad - starttime;
+				float alpha = Mathf.Lerp(1f, 0f, diff / interval);
+				sink_cap_sprite.color = new Color(1f, 1f, 1f, alpha);
 				yield return null;
 			}
 			sink_tap.collider2D.enabled = true;
@@ -574,8 +574,8 @@ public class GM_St12 : MonoBehaviour
 		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
-			float value2 = Mathf.Lerp(1.02f, 1f, diff / interval);
-			toilet_code.transform.localScale = new Vector3(value2, value2, 1f);
+			float value = Mathf.Lerp(1.02f, 1f, diff / interval);
+			toilet_code.transform.localScale = new Vector3(value, value, 1f);
 			yield return null;
 		}
 	}
@@ -596,8 +596,8 @@ public class GM_St12 : MonoBehaviour
 		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
-			float alpha2 = Mathf.Lerp(0f, 1f, diff / interval);
-			toilet_water[1].color = new Color(1f, 1f, 1f, alpha2);
+			float alpha = Mathf.Lerp(0f, 1f, diff / interval);
+			toilet_water[1].color = new Color(1f, 1f, 1f, alpha);
 			yield return null;
 		}
 		yield return new WaitForSeconds(interval);
@@ -607,9 +607,9 @@ public class GM_St12 : MonoBehaviour
 		while (diff <= interval)
 		{
 			diff = Time.timeSinceLevelLoad - starttime;
-			float alpha3 = Mathf.Lerp(1f, 0f, diff / interval);
-			toilet_water[0].color = new Color(1f, 1f, 1f, alpha3);
-			toilet_water[1].color = new Color(1f, 1f, 1f, alpha3);
+			float alpha = Mathf.Lerp(1f, 0f, diff / interval);
+			toilet_water[0].color = new Color(1f, 1f, 1f, alpha);
+			toilet_water[1].color = new Color(1f, 1f, 1f, alpha);
 			yield return null;
 		}
 		toilet_water[0].transform.localScale = Vector3.zero;
@@ -748,15 +748,15 @@ public class GM_St12 : MonoBehaviour
 	/// </summary>
 	private void BookItemUse()
 	{
-		bool flag = false;
+		bool pushed = false;
 		for (int i = 0; i < toolT.ItemPushFlg.Length; i++)
 		{
 			if (toolT.ItemPushFlg[i] && toolT.SpriteName[i] == "item_box_pencil_02")
 			{
-				flag = true;
+				pushed = true;
 			}
 		}
-		if (flag)
+		if (pushed)
 		{
 			toolT.ItemDelete("item_box_pencil_02");
 			Book[1].collider2D.enabled = false;
@@ -794,15 +794,15 @@ public class GM_St12 : MonoBehaviour
 	/// </summary>
 	private void PenCheck0()
 	{
-		bool flag = false;
+		bool pushed = false;
 		for (int i = 0; i < toolT.ItemPushFlg.Length; i++)
 		{
 			if (toolT.ItemPushFlg[i] && toolT.SpriteName[i] == "item_box_cutter")
 			{
-				flag = true;
+				pushed = true;
 			}
 		}
-		if (flag)
+		if (pushed)
 		{
 			PenChange();
 		}
@@ -814,15 +814,15 @@ public class GM_St12 : MonoBehaviour
 	/// </summary>
 	private void PenCheck1()
 	{
-		bool flag = false;
+		bool pushed = false;
 		for (int i = 0; i < toolT.ItemPushFlg.Length; i++)
 		{
 			if (toolT.ItemPushFlg[i] && toolT.SpriteName[i] == "item_box_pencil_01")
 			{
-				flag = true;
+				pushed = true;
 			}
 		}
-		if (flag)
+		if (pushed)
 		{
 			PenChange();
 		}
