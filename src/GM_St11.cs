@@ -301,19 +301,19 @@ public class GM_St11 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The lock opens only when all four dials equal AnswerNum at once; Num counts the matching
+	/// The lock opens only when all four dials equal AnswerNum at once; count is the number of matching
 	/// positions, so any mismatch keeps it below ClearNum.Length.
 	/// </summary>
 	void ClearCheck(){
-		int Num = 0;
+		int count = 0;
 		for( int i = 0; i < ClearNum.Length; i++ ){
 			if( ClearNum[i] == AnswerNum[i] ) {
-				Num++;
+				count++;
 			}
 		}
 		// On success every dial and the keypad stop taking taps, so the digits can't be turned
 		// away from the answer, and ClearFlg lets DoorTap play the slide.
-		if( Num == ClearNum.Length ) {
+		if( count == ClearNum.Length ) {
 			AudioController.Play( "テンキークリア" );
 			Tenkey.collider2D.enabled = false;
 			// Each dial's collider is checked first because not every entry in Dial is assumed to

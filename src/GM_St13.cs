@@ -855,8 +855,8 @@ public class GM_St13 : MonoBehaviour
 		ui.TextDisp(69);
 		// Hidden item 3 is awarded once per save. The slide-in animation and the stored "get"
 		// happen only the first time this wire is taken.
-		string D = PlayerPrefs.GetString("HiddenItem_3", "none");
-		if(D == "none"){
+		string itemGetStr = PlayerPrefs.GetString("HiddenItem_3", "none");
+		if(itemGetStr == "none"){
 			StartCoroutine(HiddenItemAnime());
 			PlayerPrefs.SetString("HiddenItem_3", "get");
 			Hidden[3].SetActive(true);

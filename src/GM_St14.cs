@@ -215,9 +215,9 @@ public class GM_St14 : MonoBehaviour {
 	/// open.
 	/// </summary>
 	void ClearCheck(){
-		int num = 0;
-		for(int i = 0; i < ClearNum.Length; i++){if (ClearNum[i] == AnswerNum[i]){num++;}}
-		if(num == ClearNum.Length) {
+		int count = 0;
+		for(int i = 0; i < ClearNum.Length; i++){if (ClearNum[i] == AnswerNum[i]){count++;}}
+		if(count == ClearNum.Length) {
 			AudioController.Play("テンキークリア");
 			Tenkey.collider2D.enabled = false;
 			// Only dials that carry a collider are disabled; the null test skips display-only
@@ -501,13 +501,13 @@ public class GM_St14 : MonoBehaviour {
 	void HintUp() {
 		// True when any pressed toolbar slot holds the patterned paper; without it the tap does
 		// nothing.
-		bool num = false;
+		bool pushed = false;
 		for (int i = 0; i < toolT.ItemPushFlg.Length; i++) {
 				if (toolT.ItemPushFlg[i]){
-				if(toolT.SpriteName[i] == "item_box_modify_grass"){num = true;}
+				if(toolT.SpriteName[i] == "item_box_modify_grass"){pushed = true;}
 				}
 		}
-		if(num){
+		if(pushed){
 		gimmic_group.GimmicUnDisp();
 		Singleton<NGUIManager>.Instance.GimmicDisp();
 		Modify_grass.SetActive(true);
@@ -517,13 +517,13 @@ public class GM_St14 : MonoBehaviour {
 	void TableHoleTap() {
 		// The knob must be the selected item; it is used up, the table hole closes and the drawers
 		// become tappable while the centre panel stops responding.
-		bool num = false;
+		bool pushed = false;
 		for (int i = 0; i < toolT.ItemPushFlg.Length; i++) {
 				if (toolT.ItemPushFlg[i]){
-				if(toolT.SpriteName[i] == "item_box_knob_01"){num = true;}
+				if(toolT.SpriteName[i] == "item_box_knob_01"){pushed = true;}
 				}
 		}
-		if(num){
+		if(pushed){
 			AudioController.Play("テンキークリア");
 			TableHole[0].SetActive(false);
 			TableHole[1].SetActive(false);

@@ -149,9 +149,9 @@ public class GM_St19 : MonoBehaviour {
 		// Maps DisplayObj from the view camera into the UI camera's world space so the input box
 		// sits over the keypad; z is zeroed to keep it on the UI plane.
 		Vector3 pos = view_camera.WorldToScreenPoint(DisplayObj.position);
-		Vector3 pos2 = ui_camera.ScreenToWorldPoint(pos);
-		pos2.z = 0;
-		InputText.transform.position = pos2;
+		Vector3 worldPos = ui_camera.ScreenToWorldPoint(pos);
+		worldPos.z = 0;
+		InputText.transform.position = worldPos;
 		
 		sink_cap[0].SetActive(false);
 		sink_water.SetActive(false);

@@ -123,10 +123,10 @@ public class GM_St23 : MonoBehaviour
 		gimmic_group.GetGimmicEvent("Maze").DownEvent       = PopUpDisp3;
 		/////////////////////////////////////////////////////////
 
-		Vector3 World    = view_camera.WorldToScreenPoint(DisplayObj.position);
-		Vector3 Position = ui_camera.ScreenToWorldPoint(World);
-		Position.z = 0.0f;
-		InputText.transform.position = Position;
+		Vector3 screen   = view_camera.WorldToScreenPoint(DisplayObj.position);
+		Vector3 world    = ui_camera.ScreenToWorldPoint(screen);
+		world.z = 0.0f;
+		InputText.transform.position = world;
 
 		// At start the sink is shown with its cap open and no water, and the toilet is shown with
 		// cover[1].

@@ -163,10 +163,10 @@ public class GM_St25 : MonoBehaviour
 		// This projects DisplayObj through the view camera into screen space, then back into
 		// UI-camera world space, so the input field sits over the in-scene display. z is zeroed so
 		// it stays on the UI plane.
-		Vector3 worldPos = view_camera.WorldToScreenPoint(DisplayObj.position);
-		Vector3 screenPos = ui_camera.ScreenToWorldPoint(worldPos);
-		screenPos.z = 0;
-		InputText.transform.position = screenPos;
+		Vector3 screen = view_camera.WorldToScreenPoint(DisplayObj.position);
+		Vector3 world = ui_camera.ScreenToWorldPoint(screen);
+		world.z = 0;
+		InputText.transform.position = world;
 		
 		//HalfCap
 		sink_cap[0].SetActive(false);

@@ -156,8 +156,8 @@ private void Start()
     // and keeps the object hidden.
     for (int i = 0; i < Hidden.Length; i++)
     {
-        string key = PlayerPrefs.GetString("HiddenItem_" + i, "none");
-        if (key == "get") { Hidden[i].SetActive(true); }
+        string itemGetStr = PlayerPrefs.GetString("HiddenItem_" + i, "none");
+        if (itemGetStr == "get") { Hidden[i].SetActive(true); }
     }
 }
 
@@ -247,13 +247,13 @@ private void TenkeyPush2()
 /// </summary>
 private void ClearCheck()
 {
-    int flg = 0;
+    int count = 0;
     for (int i = 0; i < ClearNum.Length; i++)
     {
-        if (ClearNum[i] == AnswerNum[i]) { flg = flg + 1; }
+        if (ClearNum[i] == AnswerNum[i]) { count = count + 1; }
     }
 
-    if (flg == ClearNum.Length)//正解なら
+    if (count == ClearNum.Length)//正解なら
     {
         AudioController.Play("テンキークリア");
         Tenkey.collider2D.enabled = false;
@@ -646,8 +646,8 @@ private void ItemGet1()
     AudioController.Play("アイテムゲット");
     // The costume animation and save happen only the first time; later taps still remove the item
     // and the raincoat.
-    string key = PlayerPrefs.GetString("HiddenItem_0", "none");
-    if (key == "none")
+    string itemGetStr = PlayerPrefs.GetString("HiddenItem_0", "none");
+    if (itemGetStr == "none")
     {
         StartCoroutine(HiddenItemAnime());
         // PlayerPrefs.SetString does not write to disk by itself; the value is saved on a normal

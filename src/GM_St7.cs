@@ -140,8 +140,8 @@ public class GM_St7 : MonoBehaviour
         {
             // A slot counts as unlocked only when its stored string is exactly "get"; the "none"
             // default and any other value leave that slot as the scene set it.
-            string sample = PlayerPrefs.GetString("HiddenItem_" + i, "none");
-            if (sample == "get")
+            string itemGetStr = PlayerPrefs.GetString("HiddenItem_" + i, "none");
+            if (itemGetStr == "get")
             {
                 Hidden[i].SetActive(true);
             }
@@ -588,9 +588,9 @@ public class GM_St7 : MonoBehaviour
             diff = Time.timeSinceLevelLoad - starttime;
             // The loop makes a 0.05 s press out to 1.02 and another 0.05 s back to 1. It runs at
             // the same time as ToiletWaterAnime.
-            float num = Mathf.Lerp(1, 1.02f, diff / interval);
+            float value = Mathf.Lerp(1, 1.02f, diff / interval);
 
-            toilet_code.transform.localScale = new Vector3(num, num, 1);
+            toilet_code.transform.localScale = new Vector3(value, value, 1);
             yield return null;
         }
 
@@ -601,8 +601,8 @@ public class GM_St7 : MonoBehaviour
         while (diff <= interval)
         {
             diff = Time.timeSinceLevelLoad - starttime;
-            float num = Mathf.Lerp(1.02f, 1, diff / interval);
-            toilet_code.transform.localScale = new Vector3(num, num, 1);
+            float value = Mathf.Lerp(1.02f, 1, diff / interval);
+            toilet_code.transform.localScale = new Vector3(value, value, 1);
             yield return null;
         }
 

@@ -255,14 +255,14 @@ public class GM_St8 : MonoBehaviour {
 	/// ClearNum and AnswerNum must stay the same length.
 	/// </summary>
 	void ClearCheck(){
-		int num = 0;
+		int count = 0;
 		for(int i=0; i<ClearNum.Length; i++){
 			if(ClearNum[i]==AnswerNum[i]){
-				num ++;
+				count ++;
 			}
 		}
 		
-		if(num==ClearNum.Length){
+		if(count==ClearNum.Length){
 			//効果音：テキンキーロック解除
 			AudioController.Play("テンキークリア");
 			
