@@ -31,7 +31,6 @@ public class StageGroup : MonoBehaviour {
 		}
 	}
 
-	//② 関数「GetGimmicEvent」を定義。
 	public GimmicEventBase GetGimmicEvent(string name)
 	{
 		// Linear search over every group; the first event whose GameObject name matches wins, so
