@@ -424,16 +424,16 @@ public class GM_St15 : MonoBehaviour
 	/// </summary>
 	private void ClearCheck()
 	{
-		int i = 0;
+		int count = 0;
 		for(int n = 0; n < ClearNum.Length; n++)
 		{
 			if(ClearNum[n] == AnswerNum[n])
 			{
-				i++;
+				count++;
 			}
 		}
 		
-		if(i == ClearNum.Length)
+		if(count == ClearNum.Length)
 		{
 			AudioController.Play("テンキークリア");
 
